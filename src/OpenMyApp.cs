@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class OpenMyApp : MonoBehaviour {
+    void OnClick()
+    {
+        WapsUnitySDK.showMoreAction();
+    }
+}

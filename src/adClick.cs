@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class adClick : MonoBehaviour
+{
+    void OnClick()
+    {
+        // Opens the Waps app wall.
+        WapsUnitySDK.AppWallShowAction ();
+    }
+}
