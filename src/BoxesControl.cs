@@ -17,6 +17,11 @@ public class BoxesControl:MonoBehaviour {
         Edit,
         Load,
         Demo,
+        Calculate = AI,
+        Check = AI,
+        Learn = Check,
+        EditColor = Edit,
+        Play = Normal,
     }
     
     public bool isSuperRest;

@@ -51,7 +51,7 @@ public class StepClick : MonoBehaviour
         {
             return;
         }
-        if (Bc.State != BoxesControl.state.none)
+        if (Bc.State != BoxesControl.BoxesState.Normal)
             return;
         
         string newStepStr=BoxBase.GetNowStepName(StepId);
