@@ -12,7 +12,7 @@ public class MagicCubeClick : MonoBehaviour
 
     void OnClick()
     {
-        if (BoxBase.Ac.selectState == AnimationControl.SelectState.Selelct)
+        if (BoxBase.Ac.selectState != AnimationControl.SelectState.Selelct)
         {
             return;
         }

@@ -6,15 +6,17 @@ public class UICamera : MonoBehaviour
 {
     public LayerMask eventReceiverMask = -1;
 
-    // The host's click on an object; false when no UICamera takes events on its layer.
+    // The host's click on an object; false when its collider is off or no UICamera takes events on its layer.
     public static bool Click(GameObject target)
     {
+        Collider hit = target.GetComponent<Collider>();
         bool reached = false;
         foreach (GameObject go in Engine.Objects)
         {
             UICamera c = go.GetComponent<UICamera>();
             reached |= c != null && c.enabled && go.activeInHierarchy && (c.eventReceiverMask.value & 1 << target.layer) != 0;
         }
+        reached &= hit != null && hit.enabled;
         if (reached)
         {
             target.SendMessage("OnPress", true);

@@ -37,7 +37,7 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Objects
         {
-            get { return objects.FindAll(o => !o.destroyed); }
+            get { return objects.FindAll(o => o.inScene); }
         }
 
         internal static void Register(GameObject go)
@@ -46,6 +46,18 @@ namespace UnityEngine
             for (int i = 0; i < go.transform.childCount; i++)
             {
                 Register(go.transform.GetChild(i).gameObject);
+            }
+        }
+
+        // The host's scene is built: every script's fields are as Unity reads them from a scene or prefab file.
+        public static void Loaded()
+        {
+            foreach (GameObject go in objects)
+            {
+                foreach (Component c in go.components)
+                {
+                    Object.FillSerialized(c);
+                }
             }
         }
 

@@ -130,6 +130,11 @@ namespace UnityEngine
             return (T)Attach(typeof(T), true);
         }
 
+        public Component AddComponent(Type componentType)
+        {
+            return Attach(componentType, true);
+        }
+
         internal Component Attach(Type type, bool run)
         {
             Component c = (Component)Activator.CreateInstance(type, true);

@@ -37,7 +37,13 @@ namespace UnityEngine
                     CopyFields(pair.Key, pair.Value, map);
                 }
             }
-            copy.prefab = false;
+            foreach (Object o in map.Values)
+            {
+                if (o is GameObject)
+                {
+                    ((GameObject)o).prefab = false;
+                }
+            }
             Engine.Register(copy);
             copy.Activated();
             return map[original];
@@ -87,6 +93,25 @@ namespace UnityEngine
                         f.SetValue(to, CopyValue(value, map));
                     }
                 }
+            }
+        }
+
+        // What Unity's scene loading does to a script's public fields: a null string, array, list or serializable
+        // class is read back empty.
+        internal static void FillSerialized(Component c)
+        {
+            if (c.GetType().Assembly == typeof(Object).Assembly)
+            {
+                return;
+            }
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                Type t = f.FieldType;
+                if (f.IsInitOnly || f.GetValue(c) != null || !Serialized(t) || typeof(Object).IsAssignableFrom(t) || t.IsValueType)
+                {
+                    continue;
+                }
+                f.SetValue(c, t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t));
             }
         }
 
