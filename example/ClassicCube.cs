@@ -14,7 +14,9 @@ public static class ClassicCube
     public static BoxesControl Build(string name, Transform area, AllGuiTran gt)
     {
         GameObject parent = CubeScene.Make(name + "Cube", area, Vector3.zero, 8);
-        parent.AddComponent<BoxCollider>().size = Vector3.one * 400;
+        BoxCollider click = parent.AddComponent<BoxCollider>();
+        click.size = Vector3.one * 400;
+        click.enabled = false;
         parent.AddComponent<MagicCubeClick>();
         GameObject cube = CubeScene.Make(name, parent.transform);
         BoxesControl bc = cube.AddComponent<BoxesControl>();

@@ -221,6 +221,7 @@ public static class CubeScene
         gt.TranReStep.gameObject.AddComponent<ReStepControl>();
         gt.SelectTran = Button<CubeGui>("Back", menu2, "||");
         gt.QuitButtom = Button<ShowHelp>("Quit", u, "退出");
+        gt.QuitButtom.collider.enabled = gt.SelectTran.collider.enabled = false;
         gt.more = Button<OpenMyApp>("More", u, "更多").gameObject;
         Button<adClick>("AdWall", u, "推荐");
         Button<GameQuit>("GameQuit", u, "离开");
@@ -242,13 +243,15 @@ public static class CubeScene
 
         gt.Slider = Slider("Slider", u, 0.5f);
         gt.SliderSpeed = Slider("SliderSpeed", u, 0.2f);
-        gt.Slider1 = Slider("Slider1", u, 0.5f);
+        gt.Slider1 = Button<ThumbPress>("Slider1", u, "");
+        gt.Slider1.gameObject.AddComponent<UISlider>();
         gt.Checkbox = Toggle("Checkbox", u, "自动");
         gt.Checkbox_r = Toggle("Checkbox_r", u, "旋转");
         gt.UI_cb_super = Toggle("Super", u, "高级").GetComponent<UIToggle>();
         gt.RotateLock = Toggle("RotateLock", u, "锁定").GetComponent<UIToggle>();
-        Transform reposToggle = Toggle("RePosToggle", Make("RePosOption", u).transform, "复位按钮");
-        reposToggle.gameObject.AddComponent<CheckBoxClick>();
+        Transform options = Make("Options", u).transform;
+        Toggle("Option", options, "");
+        Toggle("RePosToggle", options, "复位按钮").gameObject.AddComponent<CheckBoxClick>();
 
         gt.UL_stepPan = Add<UIPanel>("StepPanel", u);
         gt.UL_stepPan.alpha = 0;

@@ -1,6 +1,9 @@
 // The host's commands, shared by the start and the tests: build a scene, run frames, click, drag, read the labels.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -14,10 +17,32 @@ public static class Host
         Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), platform);
     }
 
-    // Builds the named scene inactive, as a scene file would hold it, then activates it and runs its first frame.
+    static Dictionary<FieldInfo, object> firstValues;
+
+    // Starts the program anew (the game's static fields back to their first values), builds the named scene
+    // inactive, as a scene file would hold it, then activates it and runs its first frame.
     public static bool Load(string scene)
     {
         Engine.Reset();
+        if (firstValues == null)
+        {
+            firstValues = new Dictionary<FieldInfo, object>();
+            foreach (Type t in typeof(BoxBase).Assembly.GetTypes())
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsLiteral && !f.IsInitOnly && !t.ContainsGenericParameters)
+                    {
+                        firstValues[f] = f.GetValue(null);
+                    }
+                }
+            }
+        }
+        foreach (KeyValuePair<FieldInfo, object> first in firstValues)
+        {
+            object v = first.Value;
+            first.Key.SetValue(null, v is Array ? ((Array)v).Clone() : v is ICollection ? Activator.CreateInstance(v.GetType(), v) : v);
+        }
         GameObject root;
         switch (scene)
         {
@@ -49,8 +74,21 @@ public static class Host
                 Engine.Run(int.Parse(words[1]));
                 break;
             case "click":
+                // A tap as the phone gives it: the touch is down for a frame, then NGUI's messages, then it is up.
                 GameObject target = Engine.Find(words[1]);
+                Vector3 centre = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+                Input.SetMouse(centre, true);
+                Engine.Step();
                 output.AppendLine(target == null ? "no active " + words[1] : UICamera.Click(target) ? "clicked " + Engine.Path(target.transform) : "not reachable: " + words[1]);
+                Input.SetMouse(centre, false);
+                Engine.Step();
+                break;
+            case "tap":
+                string[] p = words[1].Split(' ');
+                Vector3 at = new Vector3(float.Parse(p[0]), float.Parse(p[1]), 0);
+                Input.SetMouse(at, true);
+                Engine.Step();
+                Input.SetMouse(at, false);
                 Engine.Step();
                 break;
             case "drag":
@@ -70,7 +108,7 @@ public static class Host
             case "":
                 break;
             default:
-                output.AppendLine("commands: frames N, click NAME, drag DX DY, labels, quit");
+                output.AppendLine("commands: frames N, click NAME, tap X Y, drag DX DY, labels, quit");
                 break;
         }
         return output.ToString();
