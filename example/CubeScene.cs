@@ -41,6 +41,11 @@ public static class CubeScene
             Transform area = Area(map, classic[i], cells[i], "经典" + classic[i]);
             gt.AllBC[i] = ClassicCube.Build(classic[i], area, gt);
         }
+        for (int order = 2; order <= 4; order++)
+        {
+            Vector2 cell = new Vector2(order == 2 ? 800 : order == 3 ? -800 : 0, order == 2 ? -1200 : -2400);
+            NxNCube.Build(order, Area(map, order + "M", cell, order + "阶"), ac);
+        }
         // The picture modes' icons, started after the picture cube has laid out its stickers.
         Transform icons = Add<IconListControl>("IconList", gt.transform).transform;
         for (int i = 0; i < 3; i++)
@@ -328,5 +333,52 @@ public static class CubeScene
         Click(8, gt.Hwindow, "CloseHelp");
         Click(9, u, "Help");
         Click(7, u, "MoreApps");
+
+        // The online windows, on the window layer, with their rows under a UIWrapContent named 0, -1, -2 ...
+        gt.RWC = Add<RandWindowControl>("RandWindow", u, new Vector3(0, 5000, 0));
+        gt.RWC.gameObject.layer = Window;
+        gt.RWC.name = Label("Name", gt.RWC.transform);
+        gt.RWC.score = Label("Score", gt.RWC.transform);
+        gt.RWC.message = Label("Message", gt.RWC.transform);
+        gt.RWC.ex1 = Label("Ex", gt.RWC.transform);
+        gt.RWC.rand = Click(4, gt.RWC.transform, "Upload");
+        Click(3, gt.RWC.transform, "CloseRand");
+        gt.RankWC = Add<RankingWindowControl>("RankWindow", u, new Vector3(0, 5000, 0));
+        gt.RankWC.gameObject.layer = Window;
+        gt.RankWC.ex1 = Label("Ex", gt.RankWC.transform);
+        gt.RankWC.uisv = Add<UIScrollView>("List", gt.RankWC.transform);
+        gt.RankWC.uisv.gameObject.AddComponent<UIPanel>();
+        gt.RankWC.UIWC = Add<UIWrapContent>("Rows", gt.RankWC.uisv.transform);
+        Click(5, gt.RankWC.transform, "CloseRank");
+        Click(6, u, "Ranking");
+        gt.HRW = Add<HelpRandWindowControl>("HelpRandWindow", u, new Vector3(0, 5000, 0));
+        gt.HRW.gameObject.layer = Window;
+        gt.HRW.name = Label("Name", gt.HRW.transform);
+        gt.HRW.message = Label("Message", gt.HRW.transform);
+        gt.HRW.ex1 = Label("Ex", gt.HRW.transform);
+        gt.HRW.rand = Click(12, gt.HRW.transform, "SendHelp");
+        Click(11, gt.HRW.transform, "CloseHelpRand");
+        Click(10, u, "AskHelp");
+        gt.HRWC = Add<HelpRankingWindowControl>("HelpWindow", u, new Vector3(0, 5000, 0));
+        gt.HRWC.gameObject.layer = Window;
+        gt.HRWC.ex1 = Label("Ex", gt.HRWC.transform);
+        gt.HRWC.uisv = Add<UIScrollView>("List", gt.HRWC.transform);
+        gt.HRWC.uisv.gameObject.AddComponent<UIPanel>();
+        gt.HRWC.UIWC = Add<UIWrapContent>("Rows", gt.HRWC.uisv.transform);
+        Click(13, gt.HRWC.transform, "CloseHelpList");
+        Click(14, u, "HelpList");
+        for (int i = 0; i > -5; i--)
+        {
+            RankingItemCntrol row = Button<RankingItemCntrol>(i.ToString(), gt.RankWC.UIWC.transform, "", new Vector3(0, i * 100, 0)).GetComponent<RankingItemCntrol>();
+            row.Ranking = Label("Ranking", row.transform);
+            row.name = Label("Name", row.transform);
+            row.score = Label("Score", row.transform);
+            row.message = Label("Message", row.transform);
+            row.demo = Label("Demo", row.transform);
+            HelpRankingItemCntrol help = Button<HelpRankingItemCntrol>(i.ToString(), gt.HRWC.UIWC.transform, "", new Vector3(0, i * 100, 0)).GetComponent<HelpRankingItemCntrol>();
+            help.name = Label("Name", help.transform);
+            help.message = Label("Message", help.transform);
+            help.demo = Label("Demo", help.transform);
+        }
     }
 }
