@@ -278,6 +278,7 @@ public static class CubeScene
             gt.AllMC[i] = Button<MapsClick>("Face" + i, u, letters[i]).GetComponent<MapsClick>();
             gt.AllMC[i].SideId = i;
         }
+        Add<LoadPhone>("PhotoReceiver", u);
         Windows(u, gt);
         return gt;
     }
