@@ -157,6 +157,7 @@ public static class CubeScene
         Label("Name", ac.Prefabs_AiStep);
         Label("Sign", ac.Prefabs_AiStep);
         ac.arrowPrefabs = Prefab("Arrow");
+        ac.arrowPrefabs.gameObject.layer = Cubes;
         Transform arrows = Make("Arrows", ac.arrowPrefabs).transform;
         foreach (KeyValuePair<string, int> a in new Dictionary<string, int> { { "Clockwise", 90 }, { "Counterclockwise", -90 }, { "Half", 180 } })
         {

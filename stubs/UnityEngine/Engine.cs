@@ -12,7 +12,7 @@ namespace UnityEngine
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static readonly Dictionary<Type, bool> sensors = new Dictionary<Type, bool>();
         static HashSet<long> touching = new HashSet<long>();
 
@@ -104,7 +104,7 @@ namespace UnityEngine
             List<MonoBehaviour> live = Behaviours();
             foreach (MonoBehaviour mb in live)
             {
-                if (Runs(mb) && !mb.started)
+                if (!mb.started && Runs(mb))
                 {
                     mb.started = true;
                     Send(mb, "Start");
@@ -113,7 +113,7 @@ namespace UnityEngine
             Physics.Triggers(live);
             foreach (MonoBehaviour mb in live)
             {
-                if (Runs(mb))
+                if (Has(mb, "Update") && Runs(mb))
                 {
                     if (!mb.started)
                     {
@@ -133,7 +133,7 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
             foreach (MonoBehaviour mb in live)
             {
-                if (Runs(mb) && mb.started)
+                if (Has(mb, "LateUpdate") && Runs(mb) && mb.started)
                 {
                     Send(mb, "LateUpdate");
                 }
@@ -187,7 +187,7 @@ namespace UnityEngine
 
         static MethodInfo Method(Type type, string message)
         {
-            string key = type.FullName + ":" + message;
+            (Type, string) key = (type, message);
             MethodInfo m;
             if (!methods.TryGetValue(key, out m))
             {

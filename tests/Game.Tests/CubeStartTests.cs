@@ -26,6 +26,14 @@ public static class CubeGame
         Engine.Run(frames);
     }
 
+    public static void RunUntil(System.Func<bool> done, int frames)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+        {
+            Engine.Step();
+        }
+    }
+
     public static void Enter(string cube)
     {
         Click(cube + "Cube", 120);
