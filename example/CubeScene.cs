@@ -188,6 +188,8 @@ public static class CubeScene
         AllGuiTran gt = ui.AddComponent<AllGuiTran>();
         ac.GuiCamera = Camera("GuiCamera", u, Vector3.zero, 1 << Gui);
         ac.GuiCamera.orthographic = true;
+        ac.GuiCamera.orthographicSize = 640;
+        ac.GuiCamera.depth = 10;
         gt.GuimyCamera = ac.GuiCamera.GetComponent<UICamera>();
 
         gt.StartScreen = Add<UISprite>("StartScreen", u).transform;

@@ -52,6 +52,9 @@ public static class Host
             case "pop":
                 root = PopScene.Build();
                 break;
+            case "pop-refill":
+                root = PopScene.Build(1);
+                break;
             case "blocks":
                 root = BlocksScene.Build();
                 break;
@@ -88,8 +91,22 @@ public static class Host
                 Vector3 at = new Vector3(float.Parse(p[0]), float.Parse(p[1]), 0);
                 Input.SetMouse(at, true);
                 Engine.Step();
+                GameObject touched = UICamera.Touch(at);
+                output.AppendLine(touched == null ? "nothing there" : "tapped " + Engine.Path(touched.transform));
                 Input.SetMouse(at, false);
                 Engine.Step();
+                break;
+            case "sprites":
+                Camera view = Camera.main;
+                foreach (GameObject go in Engine.Objects)
+                {
+                    UISprite sprite = go.GetComponent<UISprite>();
+                    if (sprite != null && view != null && go.activeInHierarchy && sprite.alpha > 0)
+                    {
+                        Vector3 s = view.WorldToScreenPoint(go.transform.position);
+                        output.AppendLine(Engine.Path(go.transform) + " at " + Mathf.RoundToInt(s.x) + " " + Mathf.RoundToInt(s.y) + " " + sprite.color);
+                    }
+                }
                 break;
             case "drag":
                 string[] d = words[1].Split(' ');
@@ -108,7 +125,7 @@ public static class Host
             case "":
                 break;
             default:
-                output.AppendLine("commands: frames N, click NAME, tap X Y, drag DX DY, labels, quit");
+                output.AppendLine("commands: frames N, click NAME, tap X Y, drag DX DY, labels, sprites, quit");
                 break;
         }
         return output.ToString();

@@ -11,9 +11,14 @@ public static class Program
         string scene = args.Length > 0 ? args[0] : "cube";
         Host.Settings(Environment.GetEnvironmentVariable("GAME_DATA") ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "cubegame"),
             Environment.GetEnvironmentVariable("GAME_PLATFORM") ?? "Android");
+        string seed = Environment.GetEnvironmentVariable("GAME_SEED");
+        if (seed != null)
+        {
+            UnityEngine.Random.InitState(int.Parse(seed));
+        }
         if (!Host.Load(scene))
         {
-            Console.Error.WriteLine("usage: example cube|pop|blocks");
+            Console.Error.WriteLine("usage: example cube|pop|pop-refill|blocks");
             return 1;
         }
         string line;

@@ -6,7 +6,7 @@ public class ShowText : MonoBehaviour {
 	void Start ()
 	{
 		myUiLabel=transform.GetComponent<UILabel>();
-		myUiLabel.text=showString;
+		myUiLabel.text=string.IsNullOrEmpty(showString)?addNumber.ToString():showString;
 		myUiLabel.color=myColor;
 		Vector3 mypos=transform.localPosition;
 		// With no target, the label only shows text; both speeds stay zero, so ShowNumber cannot

@@ -673,9 +673,9 @@ public class StartMove : MonoBehaviour
 		if(tes.MoveNewBox == tes.NewBoxSm.Count)
 		{
 			tes.Sort(tes.AllSm);
-			foreach(Transform item in tes.transform)
+			while(tes.transform.childCount > 0)
 			{
-				item.parent = tes.Hub;
+				tes.transform.GetChild(0).parent = tes.Hub;
 			}
 
 			tes.HashBoxid.Clear();

@@ -2,11 +2,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Shared static state; null until assigned elsewhere.
+/// Shared static state: the prototype's highlighted boxes and the colour they are restored to.
 /// </summary>
 public static class StaticList
 {
-	public static List<Transform> AllCheakedBox;
+	public static List<Transform> AllCheakedBox=new List<Transform>();
 	
 	public static Color BoxColor;
     

@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UICamera and NGUITools (the kit is not here): a click reaches an object only on a layer that
 // an enabled UICamera's eventReceiverMask holds, and arrives as NGUI sends it: OnPress(true), OnPress(false), OnClick.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -24,6 +25,32 @@ public class UICamera : MonoBehaviour
             target.SendMessage("OnClick");
         }
         return reached;
+    }
+
+    // The host's touch at a screen point: the nearest collider under it, through the deepest UICamera that hits
+    // one on its layers, gets the click; null when none does.
+    public static GameObject Touch(Vector3 screenPoint)
+    {
+        List<UICamera> cameras = new List<UICamera>();
+        foreach (GameObject go in Engine.Objects)
+        {
+            UICamera c = go.GetComponent<UICamera>();
+            if (c != null && c.enabled && go.activeInHierarchy && go.GetComponent<Camera>() != null)
+            {
+                cameras.Add(c);
+            }
+        }
+        cameras.Sort((a, b) => b.GetComponent<Camera>().depth.CompareTo(a.GetComponent<Camera>().depth));
+        foreach (UICamera c in cameras)
+        {
+            RaycastHit hit;
+            if (Physics.Raycast(c.GetComponent<Camera>().ScreenPointToRay(screenPoint), out hit, float.PositiveInfinity, c.eventReceiverMask))
+            {
+                Click(hit.collider.gameObject);
+                return hit.collider.gameObject;
+            }
+        }
+        return null;
     }
 }
 

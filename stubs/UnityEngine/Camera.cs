@@ -39,6 +39,15 @@ namespace UnityEngine
             return new Vector3(rect.x * Screen.width + (x + 1f) * 0.5f * w, rect.y * Screen.height + (y + 1f) * 0.5f * h, p.z);
         }
 
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            Vector3 v = ScreenToViewportPoint(position);
+            float halfHeight = orthographic ? orthographicSize : (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            Vector3 across = new Vector3((v.x * 2f - 1f) * halfHeight * rect.width * Screen.width / (rect.height * Screen.height), (v.y * 2f - 1f) * halfHeight, 0f);
+            Quaternion r = transform.rotation;
+            return orthographic ? new Ray(transform.position + r * across, r * Vector3.forward) : new Ray(transform.position, r * (across + Vector3.forward));
+        }
+
         public Vector3 ScreenToViewportPoint(Vector3 position)
         {
             return new Vector3((position.x / Screen.width - rect.x) / rect.width, (position.y / Screen.height - rect.y) / rect.height, position.z);

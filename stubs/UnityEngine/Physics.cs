@@ -62,13 +62,22 @@ namespace UnityEngine
             return Raycast(origin, direction, out hit, distance);
         }
 
-        static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
+        {
+            return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask);
+        }
+
+        static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask = -1)
         {
             hitInfo = new RaycastHit();
             bool found = false;
             direction = direction.normalized;
             foreach (BoxCollider b in Colliders())
             {
+                if ((layerMask & 1 << b.gameObject.layer) == 0)
+                {
+                    continue;
+                }
                 Vector3 o = b.transform.InverseTransformPoint(origin) - b.center;
                 Vector3 d = b.transform.InverseTransformPoint(origin + direction) - b.center - o;
                 float near = float.NegativeInfinity, far = float.PositiveInfinity;
@@ -130,7 +139,7 @@ namespace UnityEngine
         }
 
         // Each frame: a sensor's collider that starts or stops overlapping another object's collider gets
-        // OnTriggerEnter or OnTriggerExit on both sides, as Unity's trigger contacts do.
+        // OnTriggerEnter or OnTriggerExit on both sides, as Unity's trigger contacts do (none when one is destroyed).
         internal static void Triggers(List<MonoBehaviour> live)
         {
             HashSet<BoxCollider> sensors = new HashSet<BoxCollider>();
@@ -168,7 +177,7 @@ namespace UnityEngine
             }
             foreach (long key in Engine.Touching)
             {
-                if (!now.Contains(key) && Engine.Contacts.ContainsKey(key))
+                if (!now.Contains(key) && Engine.Contacts.ContainsKey(key) && !Engine.Contacts[key][0].destroyed && !Engine.Contacts[key][1].destroyed)
                 {
                     Contact(Engine.Contacts[key], "OnTriggerExit");
                 }
@@ -179,14 +188,8 @@ namespace UnityEngine
 
         static void Contact(BoxCollider[] pair, string message)
         {
-            if (!pair[0].destroyed)
-            {
-                pair[0].gameObject.SendMessage(message, pair[1]);
-            }
-            if (!pair[1].destroyed)
-            {
-                pair[1].gameObject.SendMessage(message, pair[0]);
-            }
+            pair[0].gameObject.SendMessage(message, pair[1]);
+            pair[1].gameObject.SendMessage(message, pair[0]);
         }
     }
 }

@@ -83,6 +83,10 @@ namespace UnityEngine
             get { return parentT; }
             set
             {
+                if (value == parentT)
+                {
+                    return;
+                }
                 Vector3 p = position;
                 Quaternion r = rotation;
                 Vector3 s = lossyScale;
