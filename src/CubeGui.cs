@@ -582,8 +582,10 @@ public class CubeGui : MonoBehaviour{
 			if(BoxBase.GuiIsMoving ){
 				return;
 			}	
-			BoxBase.Ac.NowInscube.RestRenderer();
-			BoxBase.Ac.NowInscube.delectArrow();
+			if(BoxBase.Ac.NowMegecCube.isHandle){
+				BoxBase.Ac.NowInscube.RestRenderer();
+				BoxBase.Ac.NowInscube.delectArrow();
+			}
 			AG.Labels.localPosition=new Vector3(0,-1000,0);
 			string cid= DownloadId;
 			StartCoroutine(stepsDownload(cid));
@@ -602,7 +604,13 @@ public class CubeGui : MonoBehaviour{
 		WWW www=new WWW("http://steps.example/StepsDownloadM.php",form);
 		yield return www;
 		if (www.error == null && www.text.Trim()!="E") {
-			BoxBase.Ac.NowInscube.LoadCubeStatusFromJson(www.text);
+			if(BoxBase.Ac.NowMegecCube.isHandle){
+				BoxBase.Ac.NowInscube.LoadCubeStatusFromJson(www.text);
+			}else{
+				Bc.LoadCubeStatusFromJson(www.text);
+				Bc.LoadCubeStepsForJson(www.text);
+				BoxBase.RestLoadPos();
+			}
 			BoxBase.SetTransVisible(AG.DemoButton,true);	
 			BoxBase.SetTransVisible(AG.StartTran,false);
 		}

@@ -91,7 +91,7 @@ public class HelpRankingItemCntrol : MonoBehaviour {
         AG.StartTran.GetComponent<CubeGui>().DownloadId = downloadId;
         BoxBase.NetPlayerName = name.text.Trim();
         AG.UL_Prompt.text = "你将下载玩家[ffff00]"+ name.text.Trim()+"[ffffff]的复位步骤  [ff0000]你的魔方状态将与TA同步 ";
-        AG.RankWC.Close();
+        AG.HRWC.Close();
         AG.UL_Start.text = "下载";
 
         AG.Labels.localPosition = new Vector3(0, -2000f, 0);

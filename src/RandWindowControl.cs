@@ -152,7 +152,7 @@ public class RandWindowControl : MonoBehaviour
             int textlen = Mathf.Min(45, userkey.Length);
             userkey = userkey.Substring(0, textlen);
             data.Add("userkey", userkey);
-            data.Add("cubecode", BoxBase.Bc.transform.name);
+            data.Add("cubecode", boxName);
             data.Add("Max", "Max");
 
             foreach (var post in data)
