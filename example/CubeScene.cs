@@ -240,7 +240,7 @@ public static class CubeScene
         gt.ActivationButtom = Make("Activation", u).transform;
         gt.button_reStart = Click(15, u, "reStart");
         gt.Ex_reStart = Label("reStartEx", u);
-        gt.ArrowButons = new Transform[] { Make("ArrowButtons", u).transform, Make("ArrowButtons1", u).transform };
+        gt.ArrowButons = NxNCube.ArrowButtons(u);
         gt.LocatorTextures = new Transform[4];
         Vector3[] angles = { new Vector3(334, 43, 339), new Vector3(26, 223, 21), new Vector3(334, 313, 21), new Vector3(26, 133, 339) };
         for (int i = 0; i < 4; i++)

@@ -51,6 +51,7 @@ public class inscube : MonoBehaviour
         {
             code = Order+1;
         }
+        StartCoroutine(wait(myMatrix.GetComponentsInChildren<CubeBase>()));
     }
     // Update is called once per frame
     void Update ()

@@ -74,7 +74,8 @@ namespace UnityEngine
             direction = direction.normalized;
             foreach (BoxCollider b in Colliders())
             {
-                if ((layerMask & 1 << b.gameObject.layer) == 0)
+                Vector3 scale = b.transform.lossyScale;
+                if ((layerMask & 1 << b.gameObject.layer) == 0 || scale.x * scale.y * scale.z == 0f)
                 {
                     continue;
                 }
