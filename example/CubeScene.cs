@@ -354,7 +354,7 @@ public static class CubeScene
         gt.RankWC.uisv.gameObject.AddComponent<UIPanel>();
         gt.RankWC.UIWC = Add<UIWrapContent>("Rows", gt.RankWC.uisv.transform);
         Click(5, gt.RankWC.transform, "CloseRank");
-        Click(6, u, "Ranking");
+        Click(6, u, "RankList");
         gt.HRW = Add<HelpRandWindowControl>("HelpRandWindow", u, new Vector3(0, 5000, 0));
         gt.HRW.gameObject.layer = Window;
         gt.HRW.name = Label("Name", gt.HRW.transform);
