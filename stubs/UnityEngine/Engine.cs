@@ -13,22 +13,17 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        static readonly Dictionary<Type, bool> sensors = new Dictionary<Type, bool>();
-        static HashSet<long> touching = new HashSet<long>();
 
         public static readonly List<string> Errors = new List<string>();
         public static float FrameTime = 1f / 60f;
-        public static int FrameCount;
 
         public static void Reset()
         {
             objects.Clear();
             coroutines.Clear();
             doomed.Clear();
-            touching.Clear();
-            Contacts.Clear();
+            Physics.Reset();
             Errors.Clear();
-            FrameCount = 0;
             Time.Set(0f, FrameTime);
             Input.Reset();
             PlayerPrefs.Unload();
@@ -99,7 +94,6 @@ namespace UnityEngine
         public static void Step()
         {
             Time.Set(Time.time + FrameTime, FrameTime);
-            FrameCount++;
             Input.BeginFrame();
             List<MonoBehaviour> live = Behaviours();
             foreach (MonoBehaviour mb in live)
@@ -367,21 +361,7 @@ namespace UnityEngine
 
         internal static bool IsSensor(MonoBehaviour mb)
         {
-            bool s;
-            if (!sensors.TryGetValue(mb.GetType(), out s))
-            {
-                s = Has(mb, "OnTriggerEnter") || Has(mb, "OnTriggerExit");
-                sensors[mb.GetType()] = s;
-            }
-            return s;
-        }
-
-        internal static Dictionary<long, BoxCollider[]> Contacts = new Dictionary<long, BoxCollider[]>();
-
-        internal static HashSet<long> Touching
-        {
-            get { return touching; }
-            set { touching = value; }
+            return Has(mb, "OnTriggerEnter") || Has(mb, "OnTriggerExit");
         }
     }
 }

@@ -139,6 +139,13 @@ namespace UnityEngine
             return true;
         }
 
+        static HashSet<(BoxCollider, BoxCollider)> contacts = new HashSet<(BoxCollider, BoxCollider)>();
+
+        internal static void Reset()
+        {
+            contacts.Clear();
+        }
+
         // Each frame: a sensor's collider that starts or stops overlapping another object's collider gets
         // OnTriggerEnter or OnTriggerExit on both sides, as Unity's trigger contacts do (none when one is destroyed).
         internal static void Triggers(List<MonoBehaviour> live)
@@ -152,45 +159,41 @@ namespace UnityEngine
                     sensors.Add(b);
                 }
             }
-            HashSet<long> now = new HashSet<long>();
-            Dictionary<long, BoxCollider[]> pairs = new Dictionary<long, BoxCollider[]>();
+            HashSet<(BoxCollider, BoxCollider)> now = new HashSet<(BoxCollider, BoxCollider)>();
             if (sensors.Count > 0)
             {
                 foreach (BoxCollider other in Colliders())
                 {
                     foreach (BoxCollider s in sensors)
                     {
-                        if (s.gameObject != other.gameObject && (!sensors.Contains(other) || s.GetHashCode() < other.GetHashCode()) && Overlap(s, other))
+                        if (s.gameObject != other.gameObject && !now.Contains((other, s)) && Overlap(s, other))
                         {
-                            long key = (long)s.GetHashCode() << 32 | (uint)other.GetHashCode();
-                            now.Add(key);
-                            pairs[key] = new BoxCollider[] { s, other };
+                            now.Add(contacts.Contains((other, s)) ? (other, s) : (s, other));
                         }
                     }
                 }
             }
-            foreach (long key in now)
+            foreach ((BoxCollider, BoxCollider) pair in now)
             {
-                if (!Engine.Touching.Contains(key))
+                if (!contacts.Contains(pair))
                 {
-                    Contact(pairs[key], "OnTriggerEnter");
+                    Contact(pair, "OnTriggerEnter");
                 }
             }
-            foreach (long key in Engine.Touching)
+            foreach ((BoxCollider, BoxCollider) pair in contacts)
             {
-                if (!now.Contains(key) && Engine.Contacts.ContainsKey(key) && !Engine.Contacts[key][0].destroyed && !Engine.Contacts[key][1].destroyed)
+                if (!now.Contains(pair) && !pair.Item1.destroyed && !pair.Item2.destroyed)
                 {
-                    Contact(Engine.Contacts[key], "OnTriggerExit");
+                    Contact(pair, "OnTriggerExit");
                 }
             }
-            Engine.Touching = now;
-            Engine.Contacts = pairs;
+            contacts = now;
         }
 
-        static void Contact(BoxCollider[] pair, string message)
+        static void Contact((BoxCollider, BoxCollider) pair, string message)
         {
-            pair[0].gameObject.SendMessage(message, pair[1]);
-            pair[1].gameObject.SendMessage(message, pair[0]);
+            pair.Item1.gameObject.SendMessage(message, pair.Item2);
+            pair.Item2.gameObject.SendMessage(message, pair.Item1);
         }
     }
 }
