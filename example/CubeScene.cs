@@ -20,9 +20,10 @@ public static class CubeScene
         control.AddComponent<InputController>();
         Prefabs(ac);
 
-        // The select map: a 3 x 3 grid of areas, 800 apart across and 1200 down, scaled so a drag pans it.
+        // The select map: a 3 x 3 grid of areas, 800 apart across and 1200 down, as small in the world as the game
+        // assumes (the map's rays start 5 units in front of every cube; CubeEdit's corner probe reaches 0.2 units).
         Transform map = Make("Map", r, Vector3.zero).transform;
-        map.localScale = Vector3.one * 0.05f;
+        map.localScale = Vector3.one * 0.0025f;
         ac.MyCenter = Make("MyCenter", map, Vector3.zero).transform;
         ac.MainCamera = Camera("Main Camera", ac.MyCenter, new Vector3(0, 0, -1000), 1 << Cubes | 1 << 9 | 1 << 13);
         ac.IvCamera = Camera("IvCamera", ac.MyCenter, new Vector3(0, 0, -1000), 1 << Cubes);
@@ -46,12 +47,13 @@ public static class CubeScene
             Vector2 cell = new Vector2(order == 2 ? 800 : order == 3 ? -800 : 0, order == 2 ? -1200 : -2400);
             NxNCube.Build(order, Area(map, order + "M", cell, order + "阶"), ac);
         }
-        // The picture modes' icons, started after the picture cube has laid out its stickers.
+        // The picture modes' icons, started after the picture cube has laid out its stickers. Each icon's highlight
+        // frame (IconListControl.Bounds, shown for the chosen mode only) is a sprite under the icon's button.
         Transform icons = Add<IconListControl>("IconList", gt.transform).transform;
         for (int i = 0; i < 3; i++)
         {
             Button<IconListClick>("Icon" + i, icons, "").GetComponent<IconListClick>().id = i;
-            icons.GetChild(i).gameObject.AddComponent<UISprite>();
+            Add<UISprite>("Bound", icons.GetChild(i));
         }
         ac.NowMegecCube = gt.AllBC[0].transform.parent.parent.GetComponent<SceneBoundsControl>();
         return root;
@@ -147,7 +149,7 @@ public static class CubeScene
     static void Prefabs(AnimationControl ac)
     {
         ac.Prefabs_Error = Prefab("Error", typeof(ExDestroy));
-        ac.Prefabs_Dipper = Prefab("Dipper", typeof(BoxCollider));
+        ac.Prefabs_Dipper = Prefab("Dipper"); // a bare marker: a collider around the probe's origin would answer every probe
         ac.Prefabs_showLabel = Prefab("showLabel", typeof(UILabel), typeof(ShowText));
         ac.Prefabs_topCenter_Sphere = Prefab("Sphere", typeof(Renderer));
         ac.Prefabs_parent = Prefab("parent");
@@ -172,6 +174,7 @@ public static class CubeScene
         icon.before = Add<Renderer>("before", ac.IconPerject);
         icon.SetEnable(false);
         ac.Prefabs_openPhone = Prefab("openPhone");
+        ac.Prefabs_openPhone.gameObject.layer = Gui;
         Button<LoadPhoneTextrue>("Gallery", ac.Prefabs_openPhone, "选取相片");
         Button<LoadPhoneTextrue>("Camera", ac.Prefabs_openPhone, "打开相机");
         ac.S_notify = new AudioClip { name = "notify" };
@@ -183,10 +186,11 @@ public static class CubeScene
 
     static AllGuiTran GuiRoot(Transform r, AnimationControl ac)
     {
-        GameObject ui = Make("UI Root", r, Vector3.zero, Gui);
+        // The GUI stands apart from the map, behind the map's rays, with its camera in front of it.
+        GameObject ui = Make("UI Root", r, new Vector3(0, 0, -100), Gui);
         Transform u = ui.transform;
         AllGuiTran gt = ui.AddComponent<AllGuiTran>();
-        ac.GuiCamera = Camera("GuiCamera", u, Vector3.zero, 1 << Gui);
+        ac.GuiCamera = Camera("GuiCamera", u, new Vector3(0, 0, -10), 1 << Gui);
         ac.GuiCamera.orthographic = true;
         ac.GuiCamera.orthographicSize = 640;
         ac.GuiCamera.depth = 10;
@@ -264,6 +268,7 @@ public static class CubeScene
         gt.UL_stepPan = Add<UIPanel>("StepPanel", u);
         gt.UL_stepPan.alpha = 0;
         gt.StepLabels = Add<StepsPlay>("StepLabels", gt.UL_stepPan.transform).transform;
+        gt.StepBackTran = Add<UISprite>("StepBack", u).transform;
         gt.flash = new Flash[] { Flashing("Flash0", u), Flashing("Flash1", u) };
 
         gt.AllColorButton = new Transform[6];

@@ -81,8 +81,7 @@ public class ColorButton : MonoBehaviour
     {
         cb.transform.localScale = Vector3.one;
         cb.IsPlay=false;
-        // Clears NowEditButton, not NowEditCB, so the old button stays recorded as current.
-        BoxBase.NowEditButton = null;
+        BoxBase.NowEditCB = null;
     }
 
     /// <summary>

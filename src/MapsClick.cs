@@ -79,7 +79,7 @@ public class MapsClick : MonoBehaviour
     public void ChangeTexture(Texture texture2D)
     {
         //第一次切换
-        if (BoxBase.isInitIconClick)
+        if (BoxBase.isInitIconClick || listUSS.Count == 0)
         {
             //修改切块使其贴图正确
             uiA.spriteList = new List<UISpriteData>();
@@ -105,6 +105,8 @@ public class MapsClick : MonoBehaviour
 
             UISpriteData tempData = new UISpriteData();
             tempData.name = "BigTexture";
+            tempData.width = (int)width;
+            tempData.height = (int)height;
             uiA.spriteList.Add(tempData);
 
             // A 1.4% gap per edge between tiles. For example, a 1000 px width gives a gap of 14
@@ -122,6 +124,10 @@ public class MapsClick : MonoBehaviour
                     nowspriteName = "Sprite" + i.ToString() + j.ToString();
                     UISpriteData temp = new UISpriteData();
                     temp.name = nowspriteName;
+                    temp.x = (int)left;
+                    temp.y = (int)top;
+                    temp.width = (int)(width / 3);
+                    temp.height = (int)(height / 3);
                     spriteName.Add(nowspriteName);
                     uiA.spriteList.Add(temp);
                     left = left + width / 3 + tweenValue;
@@ -179,9 +185,9 @@ public class MapsClick : MonoBehaviour
 
     IEnumerator LoadTexture()
     {
-		bool isContinue = false;
-		// Off Android, the built-in face texture is used. isContinue stays false, so the file load
-		// below never runs.
+		bool isContinue = File.Exists (Application.persistentDataPath + "/image" + SideId.ToString () + ".png");
+		// Off Android, the built-in face texture is used; on Android, the picture saved for this face
+		// is loaded back when there is one.
 		if (Application.platform != RuntimePlatform.Android) {
 			uiA.spriteMaterial.mainTexture = BC.Textures[SideId];
                         

@@ -95,8 +95,8 @@ namespace UnityEngine
                     near = Mathf.Max(near, Mathf.Min(t1, t2));
                     far = Mathf.Min(far, Mathf.Max(t1, t2));
                 }
-                float t = near < 0f ? 0f : near;
-                if (!miss && near <= far && far >= 0f && t <= distance && (!found || t < hitInfo.distance))
+                float t = near;
+                if (!miss && near <= far && near >= 0f && t <= distance && (!found || t < hitInfo.distance))
                 {
                     found = true;
                     hitInfo = new RaycastHit { transform = b.transform, collider = b, point = origin + direction * t, distance = t };

@@ -8,7 +8,7 @@ public class NxNCubeTests
     // Pans the map down to the N×N row, then across to the area of that order, as a player's drags do.
     static inscube Pan(int order)
     {
-        Host.Execute(order == 2 ? "drag 0 500" : "drag 0 1000");
+        Host.Execute(order == 2 ? "drag 0 25" : "drag 0 1000");
         Engine.Run(60);
         Host.Execute(order == 2 ? "drag -300 0" : order == 3 ? "drag 1000 0" : "");
         Engine.Run(60);
