@@ -11,7 +11,7 @@ public static class ClassicCube
     static readonly Vector3[] Across = { Vector3.right, Vector3.left, Vector3.back, Vector3.forward, Vector3.right, Vector3.left };
     static readonly Vector3[] Upward = { Vector3.up, Vector3.up, Vector3.up, Vector3.up, Vector3.forward, Vector3.forward };
 
-    public static BoxesControl Build(string name, Transform area, AllGuiTran gt)
+    public static BoxesControl Build(string name, Transform area)
     {
         GameObject parent = CubeScene.Make(name + "Cube", area, Vector3.zero, 8);
         BoxCollider click = parent.AddComponent<BoxCollider>();

@@ -40,12 +40,12 @@ public static class CubeScene
         for (int i = 0; i < classic.Length; i++)
         {
             Transform area = Area(map, classic[i], cells[i], "经典" + classic[i]);
-            gt.AllBC[i] = ClassicCube.Build(classic[i], area, gt);
+            gt.AllBC[i] = ClassicCube.Build(classic[i], area);
         }
         for (int order = 2; order <= 4; order++)
         {
             Vector2 cell = new Vector2(order == 2 ? 800 : order == 3 ? -800 : 0, order == 2 ? -1200 : -2400);
-            NxNCube.Build(order, Area(map, order + "M", cell, order + "阶"), ac);
+            NxNCube.Build(order, Area(map, order + "M", cell, order + "阶"));
         }
         // The picture modes' icons, started after the picture cube has laid out its stickers. Each icon's highlight
         // frame (IconListControl.Bounds, shown for the chosen mode only) is a sprite under the icon's button.
@@ -257,13 +257,13 @@ public static class CubeScene
         gt.SliderSpeed = Slider("SliderSpeed", u, 0.2f);
         gt.Slider1 = Button<ThumbPress>("Slider1", u, "");
         gt.Slider1.gameObject.AddComponent<UISlider>();
-        gt.Checkbox = Toggle("Checkbox", u, "自动");
-        gt.Checkbox_r = Toggle("Checkbox_r", u, "旋转");
-        gt.UI_cb_super = Toggle("Super", u, "高级").GetComponent<UIToggle>();
-        gt.RotateLock = Toggle("RotateLock", u, "锁定").GetComponent<UIToggle>();
+        gt.Checkbox = Button<UIToggle>("Checkbox", u, "自动");
+        gt.Checkbox_r = Button<UIToggle>("Checkbox_r", u, "旋转");
+        gt.UI_cb_super = Button<UIToggle>("Super", u, "高级").GetComponent<UIToggle>();
+        gt.RotateLock = Button<UIToggle>("RotateLock", u, "锁定").GetComponent<UIToggle>();
         Transform options = Make("Options", u).transform;
-        Toggle("Option", options, "");
-        Toggle("RePosToggle", options, "复位按钮").gameObject.AddComponent<CheckBoxClick>();
+        Button<UIToggle>("Option", options, "");
+        Button<UIToggle>("RePosToggle", options, "复位按钮").gameObject.AddComponent<CheckBoxClick>();
 
         gt.UL_stepPan = Add<UIPanel>("StepPanel", u);
         gt.UL_stepPan.alpha = 0;
@@ -314,10 +314,12 @@ public static class CubeScene
         return t;
     }
 
-    static Transform Toggle(string name, Transform parent, string text)
+    // A scrolled list: its panel, and the wrap content that holds the rows.
+    static UIWrapContent Rows(Transform window, out UIScrollView list)
     {
-        Transform t = Button<UIToggle>(name, parent, text);
-        return t;
+        list = Add<UIScrollView>("List", window);
+        list.gameObject.AddComponent<UIPanel>();
+        return Add<UIWrapContent>("Rows", list.transform);
     }
 
     static Flash Flashing(string name, Transform parent)
@@ -344,36 +346,28 @@ public static class CubeScene
         Click(7, u, "MoreApps");
 
         // The online windows, on the window layer, with their rows under a UIWrapContent named 0, -1, -2 ...
-        gt.RWC = Add<RandWindowControl>("RandWindow", u, new Vector3(0, 5000, 0));
-        gt.RWC.gameObject.layer = Window;
+        gt.RWC = Make("RandWindow", u, new Vector3(0, 5000, 0), Window).AddComponent<RandWindowControl>();
         gt.RWC.name = Label("Name", gt.RWC.transform);
         gt.RWC.score = Label("Score", gt.RWC.transform);
         gt.RWC.message = Label("Message", gt.RWC.transform);
         gt.RWC.ex1 = Label("Ex", gt.RWC.transform);
         gt.RWC.rand = Click(4, gt.RWC.transform, "Upload");
         Click(3, gt.RWC.transform, "CloseRand");
-        gt.RankWC = Add<RankingWindowControl>("RankWindow", u, new Vector3(0, 5000, 0));
-        gt.RankWC.gameObject.layer = Window;
+        gt.RankWC = Make("RankWindow", u, new Vector3(0, 5000, 0), Window).AddComponent<RankingWindowControl>();
         gt.RankWC.ex1 = Label("Ex", gt.RankWC.transform);
-        gt.RankWC.uisv = Add<UIScrollView>("List", gt.RankWC.transform);
-        gt.RankWC.uisv.gameObject.AddComponent<UIPanel>();
-        gt.RankWC.UIWC = Add<UIWrapContent>("Rows", gt.RankWC.uisv.transform);
+        gt.RankWC.UIWC = Rows(gt.RankWC.transform, out gt.RankWC.uisv);
         Click(5, gt.RankWC.transform, "CloseRank");
         Click(6, u, "RankList");
-        gt.HRW = Add<HelpRandWindowControl>("HelpRandWindow", u, new Vector3(0, 5000, 0));
-        gt.HRW.gameObject.layer = Window;
+        gt.HRW = Make("HelpRandWindow", u, new Vector3(0, 5000, 0), Window).AddComponent<HelpRandWindowControl>();
         gt.HRW.name = Label("Name", gt.HRW.transform);
         gt.HRW.message = Label("Message", gt.HRW.transform);
         gt.HRW.ex1 = Label("Ex", gt.HRW.transform);
         gt.HRW.rand = Click(12, gt.HRW.transform, "SendHelp");
         Click(11, gt.HRW.transform, "CloseHelpRand");
         Click(10, u, "AskHelp");
-        gt.HRWC = Add<HelpRankingWindowControl>("HelpWindow", u, new Vector3(0, 5000, 0));
-        gt.HRWC.gameObject.layer = Window;
+        gt.HRWC = Make("HelpWindow", u, new Vector3(0, 5000, 0), Window).AddComponent<HelpRankingWindowControl>();
         gt.HRWC.ex1 = Label("Ex", gt.HRWC.transform);
-        gt.HRWC.uisv = Add<UIScrollView>("List", gt.HRWC.transform);
-        gt.HRWC.uisv.gameObject.AddComponent<UIPanel>();
-        gt.HRWC.UIWC = Add<UIWrapContent>("Rows", gt.HRWC.uisv.transform);
+        gt.HRWC.UIWC = Rows(gt.HRWC.transform, out gt.HRWC.uisv);
         Click(13, gt.HRWC.transform, "CloseHelpList");
         Click(14, u, "HelpList");
         for (int i = 0; i > -5; i--)

@@ -10,7 +10,7 @@ public static class NxNCube
     static readonly string[] Faces = { "before", "back", "left", "right", "top", "down" };
     static readonly Vector3[] Normal = { Vector3.back, Vector3.forward, Vector3.left, Vector3.right, Vector3.up, Vector3.down };
 
-    public static inscube Build(int order, Transform area, AnimationControl ac)
+    public static inscube Build(int order, Transform area)
     {
         int code = order | 1, half = code / 2;
         inscube cube = CubeScene.Make(order + "M", area, Vector3.zero, 8).AddComponent<inscube>();
