@@ -13,11 +13,6 @@ namespace UnityEngine
             rng = new System.Random(seed);
         }
 
-        public static float value
-        {
-            get { return rng.Next(0, 16777217) / 16777216f; }
-        }
-
         public static int Range(int min, int max)
         {
             if (min < max)
@@ -31,10 +26,5 @@ namespace UnityEngine
             return min;
         }
 
-        public static float Range(float min, float max)
-        {
-            float t = value;
-            return min * t + (1f - t) * max;
-        }
     }
 }
