@@ -56,7 +56,7 @@ public class StartMove : MonoBehaviour
 				ToUpOnOff = false;
 			}
 		}
-		if(ToDownOnoff)
+		else if(ToDownOnoff)
 		{
 			transform.localPosition = 
 				new Vector3(TargetV.x, 
@@ -78,13 +78,13 @@ public class StartMove : MonoBehaviour
 					Id = IdChange;
 					tes.NowMovebox ++;
 					IsIdChanged = false;
+					
+					// isDowned is set only when the last box counted in totalMoveBox has landed.
+					if(tes.NowMovebox == tes.totalMoveBox && tes.GameMode == 0)
+					{
+						tes.isDowned = true;
+					} 
 				}
-				
-				// isDowned is set only when the last box counted in totalMoveBox has landed.
-				if(tes.NowMovebox == tes.totalMoveBox && tes.GameMode == 0)
-				{
-					tes.isDowned = true;
-				} 
 				
 				if(tes.GameMode == 1)
 				{
@@ -668,9 +668,10 @@ public class StartMove : MonoBehaviour
 			IsIdChanged = false;
 		}
 
-		// Runs once every new box has landed. Re-parenting in AllSm order puts each child last in
-		// turn, so sibling order matches the new Ids 0..n-1. Both Id maps are reset to identity.
-		if(tes.MoveNewBox == tes.NewBoxSm.Count)
+		// Runs once every new box and every counted board box has landed. Re-parenting in AllSm order
+		// puts each child last in turn, so sibling order matches the new Ids 0..n-1. Both Id maps are
+		// reset to identity.
+		if(tes.MoveNewBox == tes.NewBoxSm.Count && tes.NowMovebox == tes.totalMoveBox)
 		{
 			tes.Sort(tes.AllSm);
 			while(tes.transform.childCount > 0)
@@ -689,6 +690,7 @@ public class StartMove : MonoBehaviour
 				tes.HashBoxid.Add(i,i);
 				tes.HashInitialId.Add(i,i);
 			}
+			tes.MoveNewBox = -1;
 			tes.state = test.GameState.Normal;
 				
 		}

@@ -206,21 +206,53 @@ public class PopGameTests
         Assert.Empty(Engine.Errors);
     }
 
+    // The player starts on Level 2's board while it still falls in, then clears the largest group every 260 frames:
+    // boxes moved by a clear while they fall neither stop in mid-air nor land a second time after the drop.
     [Fact]
-    public void RefillModeRefillsTheClearedCellsFromAboveAndPlayGoesOn()
+    public void TappingTheNextLevelsBoardWhileItFallsInPlaysOnToGameOver()
     {
-        test b = Load(1);
+        test b = Load(7);
+        int points = Play(b);
+        for (int i = 0; i < 900 && b.AllSm.Count < 100; i++)
+        {
+            Engine.Step();
+        }
+        Engine.Run(90);
+        Assert.Contains(b.AllSm, m => m.ToDownOnoff);
+        GameObject over = null;
+        for (int i = 0; i < 100 && (over = Engine.Find("overLabel(Clone)")) == null; i++)
+        {
+            List<StartMove> group = Groups(b).LastOrDefault();
+            if (group != null && group.Count > 1)
+            {
+                points += Clear(group);
+            }
+            Engine.Run(240);
+        }
+        Assert.Empty(Engine.Errors);
+        Assert.NotNull(over);
+        Assert.Equal(2, b.Level);
+        Assert.Equal(points, b.NowScore);
+    }
+
+    // The player clears the largest group every 260 frames: clears of 6, 6 and 6 in a row (seed 17), and a group of 11
+    // whose stacks land after the new boxes (seed 2).
+    [Theory]
+    [InlineData(17)]
+    [InlineData(2)]
+    public void RefillModeRefillsTheClearedCellsFromAboveAndPlayGoesOn(int seed)
+    {
+        test b = Load(seed);
         b.GameMode = 1;
         Assert.True(Settle(b));
         List<StartMove> first = Groups(b).Last();
         int points = Clear(first);
         Assert.True(b.NewBoxSm.Count == first.Count && b.NewBoxSm.All(m => m.transform.localPosition.y >= 960));
-        Assert.True(Settle(b));
-        AssertPacked(b);
-        Assert.Equal(100, b.AllSm.Count);
-
-        // A group of the same size as the last one would renumber the board before the new boxes land.
-        points += Clear(Groups(b).First(g => g.Count > 1 && g.Count != first.Count));
+        for (int i = 1; i < 7; i++)
+        {
+            Engine.Run(240);
+            points += Clear(Groups(b).Last());
+        }
         Assert.True(Settle(b));
         AssertPacked(b);
         Assert.Equal(100, b.AllSm.Count);
