@@ -381,8 +381,7 @@ public class BoxesControl:MonoBehaviour {
         }
     }
     /// <summary>
-    /// Same rule as the best-score update in RestedNormalCube, except that when no best is stored
-    /// it writes 0 instead of sI.
+    /// Same rule as the best-score update in RestedNormalCube.
     /// </summary>
     void saveMax(int sI){
         int hightstep = 0 ;
@@ -395,8 +394,8 @@ public class BoxesControl:MonoBehaviour {
             }
         }
         else {
-            PlayerPrefs.SetInt(transform.parent.name+"Step" , 0) ;
-            Vb.HightStep =  0;
+            PlayerPrefs.SetInt(transform.parent.name+"Step" , sI) ;
+            Vb.HightStep =  sI;
             At.UL_Hight.text = Vb.HightStep.ToString () ;
         }
     }

@@ -11,10 +11,9 @@ using System.Collections.Generic;
 /// </summary>
 public class _GameSaveLoad {
     /// <summary>
-    /// No separator is added, so _FileName has to begin with a path separator for the file to land
-    /// inside this folder.
+    /// The data folder with its separator, so each file lands inside it.
     /// </summary>
-    private string _FileLocation = Application.persistentDataPath;
+    private string _FileLocation = Application.persistentDataPath + "/";
     private UserData myData = new UserData();
     private string _data;
     //数据编码

@@ -134,7 +134,8 @@ public class inscube : MonoBehaviour
         if(b2)
         {
             BoxBase.allGT.RWC.RestWindow(step.Length);
-            PlayerPrefs.SetInt(myBox.name+"HIGHT",step.Length);
+            int best=PlayerPrefs.GetInt(myBox.name+"HIGHT");
+            PlayerPrefs.SetInt(myBox.name+"HIGHT",best==0||step.Length<best?step.Length:best);
         }
     }
     private void restStepText()

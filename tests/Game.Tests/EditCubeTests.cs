@@ -146,7 +146,8 @@ public class EditCubeTests
     [Fact]
     public void CheckSaysNoStepsAreNeededCountsThemOrFindsTheColoursWrong()
     {
-        CubeGame.Start(CubeGame.NewSave());
+        string save = CubeGame.NewSave();
+        CubeGame.Start(save);
         CubeGame.Enter("E");
         Func<TextureControl, int>[] cubes =
         {
@@ -162,8 +163,12 @@ public class EditCubeTests
             CubeGame.Click("AIButton");
             CubeGame.Click("Start", 200);
             Assert.Equal(prompts[i], BoxBase.allGT.UL_Prompt.text);
+            Assert.Equal(i == 0 ? "0" : "2", BoxBase.allGT.UL_Hight.text); // the first count becomes the best
             Assert.False(BoxBase.IsOnlyCheckCube);
         }
+        CubeGame.Start(save);
+        CubeGame.Enter("E");
+        Assert.Equal("2", BoxBase.allGT.UL_Hight.text);
         Assert.Empty(Engine.Errors);
     }
 
@@ -184,8 +189,7 @@ public class EditCubeTests
         Assert.False(BoxBase.isShowWindow);
         Assert.Equal(new[] { "-", "U!", "R!" }, BoxBase.allGT.StepLabels.Cast<Transform>().Select(t => string.Concat(t.GetComponentsInChildren<UILabel>().Select(l => l.text))));
         Assert.Equal(new[] { 0, 1 }, BoxBase.Vb.AllSc.Select(sc => sc.myId));
-        // _GameSaveLoad joins persistentDataPath and the file name without a separator (_GameSaveLoad.cs:49).
-        Assert.All(BoxBase.Vb.AllSc, sc => Assert.True(File.Exists(Application.persistentDataPath + "Step_" + sc.myId + "Data.xml")));
+        Assert.All(BoxBase.Vb.AllSc, sc => Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Step_" + sc.myId + "Data.xml"))));
         Assert.Equal(BoxesControl.GameState.Play, BoxBase.Bc.gameState);
         Assert.Empty(Engine.Errors);
     }

@@ -84,6 +84,18 @@ public class NxNCubeTests
         Assert.Equal("1", BoxBase.allGT.UL_Hight.text);
         Assert.Equal(Vector3.one, BoxBase.allGT.button_reStart.localScale);
         Assert.Equal("", BoxBase.allGT.Ex_reStart.text);
+
+        // A later solve in 3 moves keeps the best of 1.
+        cube.demo("x.0.'");
+        Engine.Run(30);
+        PlayerPrefs.SetString("3MSTEPS", "x.0.`;x.0.`;");
+        CubeGame.Click("3M/Matrix/3/before", 1);
+        CubeGame.Click("ArrowButtons/Clockwise", 30);
+        Assert.Equal("3", BoxBase.allGT.RWC.score.text);
+        CubeGame.Click("CloseRand");
+        CubeGame.Click("Back", 120);
+        CubeGame.Click("Map/3M/3M");
+        Assert.Equal("1", BoxBase.allGT.UL_Hight.text);
         CubeGame.Start(save);
         Pan(4);
         CubeGame.Click("Map/4M/4M");

@@ -24,7 +24,7 @@ public class SaveLoadTests
         string saved = Application.persistentDataPath;
         string root = Path.Combine(Path.GetTempPath(), "cube-save-" + Path.GetRandomFileName());
         Directory.CreateDirectory(root);
-        Application.persistentDataPath = Path.Combine(root, "data");
+        Application.persistentDataPath = Directory.CreateDirectory(Path.Combine(root, "data")).FullName;
         try
         {
             List<EveryBox> before = new List<EveryBox>
@@ -33,8 +33,7 @@ public class SaveLoadTests
                 Box("b", 37, new Vector3(102, 0, 0), new Vector3(0, 0, 270)),
             };
             new _GameSaveLoad().CreateXML(before, 34, -90, 180f, "Step_1");
-            // No separator is added: the file lands beside the folder, named after it.
-            Assert.True(File.Exists(Path.Combine(root, "dataStep_1Data.xml")));
+            Assert.True(File.Exists(Path.Combine(root, "data", "Step_1Data.xml")));
 
             List<EveryBox> after = new List<EveryBox>
             {
