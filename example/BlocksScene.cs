@@ -17,6 +17,7 @@ public static class BlocksScene
     {
         GameObject root = new GameObject("BlocksScene");
         root.SetActive(false);
+        root.AddComponent<Set60Fps>();
         PopScene.UiCamera(root.transform, new Vector3(124, 200, -100));
         Bound(root.transform, new Vector3(124, -60, 0), new Vector3(400, 60, 1));
         Bound(root.transform, new Vector3(-62, 200, 0), new Vector3(60, 500, 1));

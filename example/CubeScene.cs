@@ -12,6 +12,7 @@ public static class CubeScene
     {
         GameObject root = new GameObject("CubeScene");
         root.SetActive(false);
+        root.AddComponent<Set60Fps>();
         Transform r = root.transform;
 
         GameObject control = Make("AnimationControl", r);
@@ -173,8 +174,11 @@ public static class CubeScene
         icon.right = Add<Renderer>("right", ac.IconPerject);
         icon.before = Add<Renderer>("before", ac.IconPerject);
         icon.SetEnable(false);
-        ac.Prefabs_openPhone = Prefab("openPhone");
+        // The picker's background, behind its two buttons: a tap beside them closes it (HelpClick).
+        ac.Prefabs_openPhone = Prefab("openPhone", typeof(BoxCollider), typeof(HelpClick));
         ac.Prefabs_openPhone.gameObject.layer = Gui;
+        ac.Prefabs_openPhone.GetComponent<BoxCollider>().size = new Vector3(600, 400, 1);
+        ac.Prefabs_openPhone.GetComponent<BoxCollider>().center = new Vector3(0, 0, 1);
         Button<LoadPhoneTextrue>("Gallery", ac.Prefabs_openPhone, "选取相片");
         Button<LoadPhoneTextrue>("Camera", ac.Prefabs_openPhone, "打开相机");
         ac.S_notify = new AudioClip { name = "notify" };

@@ -8,6 +8,7 @@ public static class PopScene
     {
         GameObject root = new GameObject("PopScene");
         root.SetActive(false);
+        root.AddComponent<Set60Fps>();
         UiCamera(root.transform, new Vector3(270, 400, -100));
         Transform panel = CubeScene.Make("Panel", root.transform, Vector3.zero).transform;
 

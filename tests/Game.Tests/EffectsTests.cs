@@ -64,11 +64,9 @@ public class EffectsTests
     }
 
     [Fact]
-    public void Set60FpsAsksForSixtyFramesBoxInfoPlacesItsLocMarkerAndHelpClickClosesItsPanel()
+    public void BoxInfoPlacesItsLocMarker()
     {
         Engine.Reset();
-        Application.targetFrameRate = -1;
-        Make("Fps").AddComponent<Set60Fps>();
         AnimationControl saved = BoxBase.Ac;
         GameObject holder = Make("AnimationControl");
         holder.SetActive(false);
@@ -78,17 +76,41 @@ public class EffectsTests
         Make("Box", Make("Face", cube, new Vector3(0, 0, -1)).transform, new Vector3(0.5f, 0, 0)).AddComponent<BoxInfo>();
         Engine.Step();
         BoxBase.Ac = saved;
-        Assert.Equal(60, Application.targetFrameRate);
         Assert.Equal("Loc", cube.GetChild(1).name);
         Assert.True(cube.GetChild(1).position == new Vector3(1.5f, 2, 2));
+        Assert.Empty(Engine.Errors);
+    }
 
-        Make("Camera").AddComponent<UICamera>();
-        GameObject panel = Make("HelpPanel");
-        panel.AddComponent<BoxCollider>();
-        panel.AddComponent<HelpClick>();
-        BoxBase.NowSelectPhoneTran = Make("Photo").transform;
-        Assert.Equal("clicked HelpPanel", Host.Execute("click HelpPanel").Trim());
-        Assert.True(panel == null && BoxBase.NowSelectPhoneTran == null);
+    [Fact]
+    public void EachSceneAsksForSixtyFramesASecondAtStart()
+    {
+        foreach (string scene in new[] { "cube", "pop", "blocks" })
+        {
+            Application.targetFrameRate = -1;
+            Host.Settings(CubeGame.NewSave(), "Android");
+            Assert.True(Host.Load(scene));
+            Assert.Equal(60, Application.targetFrameRate);
+        }
+    }
+
+    // On the picture cube C: a tap on the picker's background, beside its buttons, closes it (HelpClick), and only
+    // then may another face open its own.
+    [Fact]
+    public void ATapBesideThePickersButtonsClosesItSoAnotherFaceCanOpenItsOwn()
+    {
+        CubeGame.Start(CubeGame.NewSave());
+        CubeGame.Enter("C");
+        CubeGame.Click("Face2", 1);
+        Transform picker = BoxBase.NowSelectPhoneTran;
+        CubeGame.Click("Face3", 1);
+        Assert.Same(picker, BoxBase.NowSelectPhoneTran);
+        Vector3 beside = BoxBase.Ac.GuiCamera.WorldToScreenPoint(picker.TransformPoint(new Vector3(200, 0, 0)));
+        Assert.Equal("tapped CubeScene/UI Root/openPhone(Clone)", Host.Execute("tap " + beside.x + " " + beside.y).Trim());
+        Engine.Step();
+        Assert.True(picker == null && BoxBase.NowSelectPhoneTran == null);
+        CubeGame.Click("Face3", 1);
+        Assert.Equal(3, BoxBase.NowSideId);
+        Assert.NotNull(Engine.Find("openPhone(Clone)"));
         Assert.Empty(Engine.Errors);
     }
 
