@@ -207,7 +207,8 @@ public class PopGameTests
     }
 
     // The player starts on Level 2's board while it still falls in, then clears the largest group every 260 frames:
-    // boxes moved by a clear while they fall neither stop in mid-air nor land a second time after the drop.
+    // a box that a clear moves while it falls neither stops in mid-air nor, landing again later, ends a later drop
+    // before that drop has fallen (two boxes in one cell).
     [Fact]
     public void TappingTheNextLevelsBoardWhileItFallsInPlaysOnToGameOver()
     {
