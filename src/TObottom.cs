@@ -61,6 +61,7 @@ public class TObottom : MonoBehaviour {
 			// the same colour.
 			StaticList.BoxColor = tempU.color ;
 			tempU.color = Color.white;
+			IsCheaked = true;
 			OnCheak();
 			IsCheak = false;
 		}

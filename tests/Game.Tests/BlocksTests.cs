@@ -44,12 +44,15 @@ public class BlocksTests
                 && Math.Abs(n.transform.position.x - p.x) + Math.Abs(n.transform.position.y - p.y) < 63).ToList());
         }
         Assert.True(group.Count > 1);
-        Assert.Equal("clicked BlocksScene/Column2/Box0", Host.Execute("click Column2/Box0").Trim());
+        Assert.Equal("clicked BlocksScene/Column3/Box0", Host.Execute("click Column3/Box0").Trim());
         Engine.Run(group.Count);
         foreach (TObottom box in boxes)
         {
             Assert.Equal(group.Contains(box), box.tempU.color == Color.white);
         }
+        // Each member is kept once, with the group's colour to give back.
+        Assert.Equal(group.Count, StaticList.AllCheakedBox.Count);
+        Assert.Equal(group[0].ColorIndex, Array.IndexOf(new[] { Color.green, Color.blue, Color.red }, StaticList.BoxColor));
 
         Host.Execute("click Column2/Box0");
         Engine.Run(120);
