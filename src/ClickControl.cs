@@ -221,10 +221,10 @@ public class ClickControl : MonoBehaviour {
 
     private void load()
     {
+        if (PlayerPrefs.GetInt("TcInitColor0") == 0) return;
         foreach (var one in Vb.AllTexture)
         {
-            // Stored values are one-based, so 0 is subtracted to -1; a missing key would index
-            // Materials at -1.
+            // Stored values are one-based, so 0 is subtracted to -1.
             int colorId = PlayerPrefs.GetInt("TcInitColor" + one.InitId) - 1;
             one.InitColor = PlayerPrefs.GetInt("TcInitColor" + one.InitId) - 1;
             Material ma = Bc.Materials[colorId];

@@ -687,6 +687,7 @@ public class CubeGui : MonoBehaviour{
 		
 	}
 	void load(){
+		if(PlayerPrefs.GetInt("TcInitColor0")==0)return;
 		foreach(TextureControl tc in Vb.AllTexture){
 			int initColor=PlayerPrefs.GetInt("TcInitColor"+tc.InitId.ToString())-1;
 			tc.InitColor=initColor;

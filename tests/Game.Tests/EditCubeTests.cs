@@ -86,6 +86,11 @@ public class EditCubeTests
     {
         CubeGame.Start(CubeGame.NewSave());
         CubeGame.Enter("E");
+        // "复位" before any colours are saved leaves every sticker unpainted; "编辑" goes back to painting.
+        CubeGame.Click("RePosToggle", 1);
+        CubeGame.Click("RePosButton");
+        Assert.All(BoxBase.Vb.AllTexture, t => Assert.Equal(t.InitId % 10 == 4 ? t.InitId / 10 : -1, t.InitColor));
+        CubeGame.Click("ReButton");
         Assert.Equal(BoxesControl.GameState.Edit, BoxBase.Bc.gameState);
         UILabel count = BoxBase.allGT.AllCB[0].MyLabel;
         CubeGame.Click("Color0", 0);
