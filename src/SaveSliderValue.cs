@@ -16,7 +16,7 @@ public class SaveSliderValue : MonoBehaviour
 
     void OnPress(bool isPressed)
     {
-        if (isPressed)
+        if (!isPressed)
         {
             PlayerPrefs.SetFloat(transform.name + "Slider", myUis.value);
         }

@@ -24,14 +24,14 @@ public class ThumbPress : MonoBehaviour {
         if (isDown) {
             BoxBase.Dr.enabled = true;
             isDown = false;
+            if (myUis != null) {
+                // The value is saved at release, after the drag.
+                PlayerPrefs.SetFloat(transform.name + "Slider", myUis.value);
+            }
         }
         else {
             BoxBase.Dr.enabled = false;
             isDown = true;
-            if (myUis != null) {
-                // The value is saved at press-down time, not at release.
-                PlayerPrefs.SetFloat(transform.name + "Slider", myUis.value);
-            }
         }
     }
 }

@@ -188,10 +188,14 @@ public class CubeViewTests
     {
         string save = CubeGame.NewSave();
         CubeGame.Start(save);
+        // Each slider is pressed, dragged to its new value and released, as NGUI delivers a drag.
+        GameObject speed = Engine.Find("SliderSpeed"), thumb = Engine.Find("Slider1");
+        speed.SendMessage("OnPress", true);
+        thumb.SendMessage("OnPress", true);
         BoxBase.allGT.Ui_Sd_speed.value = 0.7f;
         BoxBase.allGT.Ui_Sd1.value = 0.3f;
-        CubeGame.Click("SliderSpeed", 1);
-        CubeGame.Click("Slider1", 1);
+        speed.SendMessage("OnPress", false);
+        thumb.SendMessage("OnPress", false);
         Assert.True(BoxBase.Dr.enabled);
         CubeGame.Click("RePosToggle", 1);
         Assert.Equal(new Vector3(0, -175, 0), BoxBase.allGT.RePosButton.localPosition);
