@@ -3072,7 +3072,7 @@ public static class BoxBase {
         }
         if (cosfi <= -1.0)
         {
-            return Mathf.PI;
+            return 180;
         }
 
         fi = Mathf.Acos(cosfi);
@@ -3228,9 +3228,8 @@ public static class BoxBase {
         //有白色的EB，用来查找白色5和正确白色在数组中的位置
         TextureControl tc01 = GetSameColorTcP2L(eb, 4);  //3005 ,5005 e.g
         Debug.Log(tc01.TextureId + "fromtc===" + tc01.InitId);
-		int[] temp0 = GetRotateArray( tc01.TextureId % 10);
+		int[] temp0 = GetRotateArray1( tc01.TextureId % 10);
         Debug.Log(tc00.TextureId + "totc===" + tc00.InitId);
-        // count must be found in temp0; -1 would index outside temp1.
         int count = SameIntinArrayIndex(tc00.InitId % 10, temp0);
 		int[] temp1 = new int[] { 0, -90, 180, 90 };
         int angle = temp1[count];

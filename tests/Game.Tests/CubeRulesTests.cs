@@ -79,6 +79,15 @@ public class CubeRulesTests
         Assert.Equal(angle, got);
     }
 
+    // The N×N arrow buttons turn by this angle, in degrees on every path.
+    [Theory]
+    [InlineData(0, 1, 90)]
+    [InlineData(-1, 0, 180)]
+    public void TheAngleBetweenTwoLinesIsInDegrees(float x, float y, float angle)
+    {
+        Assert.Equal(angle, BoxBase.Get2LineAngle(Vector2.zero, new Vector2(x, y), new Vector2(1, 0)), 3);
+    }
+
     // Steps are "id:angle", or "T" for a tween entry.
     [Theory]
     [InlineData("4:90 4:90", "4:180")]
