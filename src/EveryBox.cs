@@ -207,14 +207,14 @@ public class EveryBox : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides non-corner pieces. Corner positions with a ±102 coordinate are halved before being
-    /// stored in IdToPos.
+    /// Hides non-corner pieces of the 2M cube. Corner positions with a ±102 coordinate are halved
+    /// before being stored in IdToPos.
     /// </summary>
     IEnumerator waitTcEnd()
     {
-        if (transform.parent.name == "2M")
+        if (transform.parent.name != "2M")
         {
-            StartCoroutine(waitTcEnd());
+            yield break;
         }
         yield return null;
         if (MyState != CubeState.Corner)
@@ -471,7 +471,7 @@ public class EveryBox : MonoBehaviour
         // ReLetter and ChangeIds run at the start of the animation, so the id tables are already
         // updated before the pieces finish moving.
         ReLetter();
-        ChangeIds();
+        ChangeIds(stepId, stepEx);
         NGUITools.PlaySound(BoxBase.Ac.S_Rotation, 1f, 1f);
         if (Bc.gameState == BoxesControl.GameState.AI)
         {

@@ -381,10 +381,10 @@ public class inscube : MonoBehaviour
     private string changeRot(Vector3 r)
     {
         string s=string.Empty;
-        int[] ps=new int[]{(int)r.x,(int)r.y,(int)r.z};
+        int[] ps=new int[]{Mathf.RoundToInt(r.x),Mathf.RoundToInt(r.y),Mathf.RoundToInt(r.z)};
         foreach(int n in ps)
         {
-            // 270 degrees is saved as 3, and 90 as 1.
+            // 270 degrees (or 269.99998 as read back) is saved as 3, and 90 as 1.
             int cc=n/90;
             s+=cc+",";
         }
