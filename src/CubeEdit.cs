@@ -282,6 +282,7 @@ public class CubeEdit : MonoBehaviour
     }
     Tc.MyEb.NumberCombinations = willNumberCombinations;// 当纹理栏位全没有时赋属性
     if (IsSameNumbersInCorner ()) {
+      Tc.MyEb.NumberCombinations.Clear ();
       return true;
     }
     return false;

@@ -45,9 +45,8 @@ public class HelpRankingItemCntrol : MonoBehaviour {
     #region IEnumerator
     private IEnumerator ScoreDownload(int id)
     {
-        // If Bc is null this waits only one frame and then goes on, so a Bc that is still null
-        // throws below.
-        if (BoxBase.Bc == null)
+        // Waits until Bc is set.
+        while (BoxBase.Bc == null)
             yield return null;
         yield return null;
         WWWForm form = new WWWForm();

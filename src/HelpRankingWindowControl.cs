@@ -71,7 +71,7 @@ public class HelpRankingWindowControl : MonoBehaviour {
             int i = -int.Parse(www.text);
             i = (i == 0) ? -1 : i;
             UIWC.minIndex = i;
-            ex1.text = "[00ffff]有[ffff00]" + Mathf.Abs(i).ToString()+"[00ffff]位玩家的魔方等待你的破解";
+            ex1.text = "[00ffff]有[ffff00]" + int.Parse(www.text).ToString()+"[00ffff]位玩家的魔方等待你的破解";
 
         }
         else

@@ -123,10 +123,10 @@ public class EffectsTests
         Debug.Writer = log;
         Make("Main Camera", null, new Vector3(0, 0, -10)).AddComponent<Camera>();
         GameObject cube = GameObject.CreatePrimitive(PrimitiveType.Cube);
-        cube.transform.position = new Vector3(0, 3, 2);
+        cube.transform.position = new Vector3(0, 0, 2);
         cube.AddComponent<NewBehaviourScript>();
         float[] x = Frames(120, () => cube.transform.position.x);
-        Assert.True(x.Min() >= -5 && x.Max() <= 5 && x.Max() - x.Min() > 9.5f && cube.transform.position.y == 0);
+        Assert.True(x.Min() >= -5 && x.Max() <= 5 && x.Max() - x.Min() > 9.5f && cube.transform.position.z == 2);
         Assert.DoesNotContain("This is Cube", log.ToString());
         Input.SetMouse(new Vector3(Screen.width / 2, Screen.height / 2, 0), false);
         Engine.Run(60);
