@@ -44,6 +44,7 @@ public class BlocksTests
                 && Math.Abs(n.transform.position.x - p.x) + Math.Abs(n.transform.position.y - p.y) < 63).ToList());
         }
         Assert.True(group.Count > 1);
+        // A tap on the middle member, Column3/Box0, flags the edge member Column2/Box0 in two frames.
         Assert.Equal("clicked BlocksScene/Column3/Box0", Host.Execute("click Column3/Box0").Trim());
         Engine.Run(group.Count);
         foreach (TObottom box in boxes)
