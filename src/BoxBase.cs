@@ -215,7 +215,7 @@ public static class BoxBase {
     public static TextureControl FindOneSideSamePosTexture (int[] iList, TextureControl tc, int PosIndex) {
         foreach (int j in iList)
         {
-            TextureControl t = TextureidToKey((int)j);
+            TextureControl t = TextureidToKey(j);
             if (Hash_MPosTOAngle(t, tc) == PosIndex)
             {
                 return t;
@@ -347,7 +347,7 @@ public static class BoxBase {
 
         foreach (int i in iList)
         {
-            TextureControl t = TextureidToKey((int)i);
+            TextureControl t = TextureidToKey(i);
             if (t.InitColor == colorIndex)
             {
                 TCList.Add(t);
@@ -381,8 +381,8 @@ public static class BoxBase {
     //通过textureId 找到Tc
     public static TextureControl TextureidToKey (int index) {
 
-        int b = (int)Vb.textureIdToInitId[(int)index];
-        int a = (int)Vb.initIdTOKey[(int)b];
+        int b = (int)Vb.textureIdToInitId[index];
+        int a = (int)Vb.initIdTOKey[b];
         return Vb.AllTexture[a];
     }
     //通过EBID 找到EB
@@ -400,7 +400,7 @@ public static class BoxBase {
     public static TextureControl FindOneSideNullTexture (int[] Ilist, int colorIndex) {
         foreach (int i in Ilist)
         {
-            TextureControl t = TextureidToKey((int)i);
+            TextureControl t = TextureidToKey(i);
             if (t.InitColor != colorIndex)
             {
                 return t;
@@ -411,7 +411,7 @@ public static class BoxBase {
     public static TextureControl FindOneSideNullTexture (List<int> Ilist, int colorIndex) {
         foreach (int i in Ilist)
         {
-            TextureControl t = TextureidToKey((int)i);
+            TextureControl t = TextureidToKey(i);
             if (t.InitColor != colorIndex)
             {
                 return t;
@@ -424,7 +424,7 @@ public static class BoxBase {
         List<TextureControl> Ltc = new List<TextureControl>();
         foreach (int i in Ilist)
         {
-            TextureControl t = TextureidToKey((int)i);
+            TextureControl t = TextureidToKey(i);
             if (t.InitColor != colorIndex)
             {
                 Ltc.Add(t);
@@ -800,7 +800,7 @@ public static class BoxBase {
     /// </summary>
     public static int Hash_PosTOAngle (TextureControl formTc, TextureControl Totc) {
         int i = formTc.TextureId / 10;
-        int angle = (int)Totc.Hash_Pos[(int)i];
+        int angle = (int)Totc.Hash_Pos[i];
         if (formTc.TextureId % 10 > 5)
         {
             angle = angle == 180 ? angle : angle * -1;
@@ -819,16 +819,16 @@ public static class BoxBase {
         switch (j)
         {
         case 1:
-            angle = (int)Vb.Hash_MPos1[(int)i];
+            angle = (int)Vb.Hash_MPos1[i];
             break;
         case 3:
-            angle = (int)Vb.Hash_MPos3[(int)i];
+            angle = (int)Vb.Hash_MPos3[i];
             break;
         case 5:
-            angle = (int)Vb.Hash_MPos5[(int)i];
+            angle = (int)Vb.Hash_MPos5[i];
             break;
         case 7:
-            angle = (int)Vb.Hash_MPos7[(int)i];
+            angle = (int)Vb.Hash_MPos7[i];
             break;
         }
         return angle;
@@ -841,16 +841,16 @@ public static class BoxBase {
         switch (j)
         {
         case 1:
-            angle = (int)Vb.Hash_MPos1[(int)i];
+            angle = (int)Vb.Hash_MPos1[i];
             break;
         case 3:
-            angle = (int)Vb.Hash_MPos3[(int)i];
+            angle = (int)Vb.Hash_MPos3[i];
             break;
         case 5:
-            angle = (int)Vb.Hash_MPos5[(int)i];
+            angle = (int)Vb.Hash_MPos5[i];
             break;
         case 7:
-            angle = (int)Vb.Hash_MPos7[(int)i];
+            angle = (int)Vb.Hash_MPos7[i];
             break;
         }
         return angle;
@@ -1240,7 +1240,7 @@ public static class BoxBase {
             j = 8;
             break;
         }
-        return TextureidToKey((int)(tc.TextureId / 10 * 10 + j));
+        return TextureidToKey(tc.TextureId / 10 * 10 + j);
     }
     /// <summary>
     /// Stops at the first collider already in the wanted state and leaves the rest of the list
@@ -2177,13 +2177,13 @@ public static class BoxBase {
             t.transform.localPosition = LoadPos(t.transform, t.transform.localPosition, "P");
             t.transform.localEulerAngles = LoadPos(t.transform, t.transform.localEulerAngles, "R");
 
-            Vb.EbIdToInitId[(int)t.id] = (int)t.InitId;
+            Vb.EbIdToInitId[t.id] = t.InitId;
         }
         foreach (TextureControl t in Vb.AllTexture)
         {
             // The key uses the grandparent name and the initial id, unlike the block keys.
             t.TextureId = PlayerPrefs.GetInt(t.transform.parent.parent.name + "TextureId" + t.InitId.ToString());    
-            Vb.textureIdToInitId[(int)t.TextureId] = (int)t.InitId;
+            Vb.textureIdToInitId[t.TextureId] = t.InitId;
         }
     }
 
