@@ -2380,7 +2380,7 @@ public static class BoxBase {
         }
     }
     //正前后左右魔方的中心Id获得转动的名称
-    public static List<int> GetCenterRotatedId (int[] array, int angle) {
+    public static List<int> GetCenterRotatedId (int[] ids, int angle) {
         int index = 0;
         if (angle == 90)
         {
@@ -2395,13 +2395,13 @@ public static class BoxBase {
             index = 3;
         }
         List<int> newArray = new List<int>();
-        for (int i = index; i < array.Length; i++)
+        for (int i = index; i < ids.Length; i++)
         {
-            newArray.Add(array[i]);
+            newArray.Add(ids[i]);
         }
         for (int i = 0; i < index; i++)
         {
-            newArray.Add(array[i]);
+            newArray.Add(ids[i]);
         }
         return newArray;
 
@@ -2946,11 +2946,11 @@ public static class BoxBase {
         return new Vector2(1, 2);
     }
     //返回非零0值的位置 表
-    public static List<int> getUcUeIndex (int[] array) {
+    public static List<int> getUcUeIndex (int[] angles) {
         List<int> ints = new List<int>();
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < angles.Length; i++)
         {
-            if (array[i] != 0)
+            if (angles[i] != 0)
             {
                 ints.Add(i);
             }
@@ -2974,9 +2974,9 @@ public static class BoxBase {
         return 0;
     }
     //判断数组中的值都是相同
-    public static bool isSameDataInArray (int[] array, ref int rAngle) {
-        int temp=array[0];
-        foreach(int i in array)
+    public static bool isSameDataInArray (int[] angles, ref int rAngle) {
+        int temp=angles[0];
+        foreach(int i in angles)
         {
             if (i!=temp)
             {
