@@ -3015,12 +3015,12 @@ public static class BoxBase {
         case 0://斜率都不存在
             if (lineFirstStar.x == lineSecondStar.x)
             {
-                return new Vector2(0, 0);//以上条件可将交点设为特殊值 
+                return Vector2.zero;//以上条件可将交点设为特殊值 
 
             }
             else
             {
-                return new Vector2(0, 0);//自定义 
+                return Vector2.zero;//自定义 
             }
         case 1://第一条线的斜率存在
             float f0 = lineSecondStar.x;
@@ -3035,13 +3035,13 @@ public static class BoxBase {
         case 3://两条线的斜率都存在 
             if (f1 == f2)
             {
-                return new Vector2(0, 0);//自定义 
+                return Vector2.zero;//自定义 
             }
             float f6 = (f1 * lineFirstStar.x - f2 * lineSecondStar.x - lineFirstStar.y + lineSecondStar.y) / (f1 - f2);
             float f7 = f1 * f6 - f1 * lineFirstStar.x + lineFirstStar.y;
             return new Vector2(f6, f7);
         }
-        return new Vector2(0, 0);//自定义 
+        return Vector2.zero;//自定义 
     }
 
     /// <summary>
