@@ -456,8 +456,8 @@ public class BoxCheck : MonoBehaviour
                             int opsideid = getOppositeInSide(tid % 10);
                             tid = opsideid + 50;
                             TextureControl tidForLock = BoxBase.TextureidToKey(tempCDLtc[0].TextureId / 10 * 10 + 1);
-                            int angle2 = BoxBase.GetTextureOtherTc(tidForLock).TextureId;
-                            angle = BoxBase.GetFromtoToAngle(tid, angle2);
+                            int lockId = BoxBase.GetTextureOtherTc(tidForLock).TextureId;
+                            angle = BoxBase.GetFromtoToAngle(tid, lockId);
                             if (angle == 0)
                             {
                                 bp.id = tempCDLtc[0].TextureId / 10 * 10 + 4;
@@ -764,10 +764,10 @@ public class BoxCheck : MonoBehaviour
 
     /// <summary>
     /// The search looks for a down edge and a middle edge with opposite colours on opposite faces.
-    /// array is overwritten on every colour match, so after a null return it holds the last
+    /// pair is overwritten on every colour match, so after a null return it holds the last
     /// colour-matched pair.
     /// </summary>
-    private TextureControl GetOppositeAndCorrectTc(List<TextureControl> dLtc,List<TextureControl> mEdges, ref TextureControl[] array)
+    private TextureControl GetOppositeAndCorrectTc(List<TextureControl> dLtc,List<TextureControl> mEdges, ref TextureControl[] pair)
     {
 
         foreach(TextureControl d in dLtc)
@@ -782,7 +782,7 @@ public class BoxCheck : MonoBehaviour
                 int dId = dTc1.TextureId;
                 int mId = medge1.TextureId;
                 int opsideId = BoxBase.GetIOppositeI(dId / 10);
-                array = new TextureControl[] { d, mid };
+                pair = new TextureControl[] { d, mid };
                 if (opsideId == mId / 10)
                 {
 
@@ -2371,9 +2371,9 @@ public class BoxCheck : MonoBehaviour
                         int[] inAarray = new int[] { forData[4], forData[5], forData[6], forData[7] };
                         List<int> outIndex_1 = BoxBase.getUcUeIndex(outArray);
                         List<int> inIndex_1 = BoxBase.getUcUeIndex(inAarray);
-                        bool aa = BoxBase.getUcUeLogarithm(outIndex_1[0]) == outIndex_1[1];
-                        bool bb = BoxBase.getUcUeLogarithm(inIndex_1[0]) == inIndex_1[1];
-                    if(!aa&&!bb)
+                        bool cornersDiagonal = BoxBase.getUcUeLogarithm(outIndex_1[0]) == outIndex_1[1];
+                        bool edgesOpposite = BoxBase.getUcUeLogarithm(inIndex_1[0]) == inIndex_1[1];
+                    if(!cornersDiagonal&&!edgesOpposite)
                     {
                         int outAngleTid=0;
                         if (pb.isUcConnect2Ue(myInts1[0],ref outAngleTid))
@@ -2406,7 +2406,7 @@ public class BoxCheck : MonoBehaviour
                         }
 
                     }
-                    else if(!aa&& bb)
+                    else if(!cornersDiagonal&& edgesOpposite)
                     {
                         Vector2 v2_1 = BoxBase.getUcUeVector2(outIndex[0]);
                         Vector2 v2_2 = BoxBase.getUcUeVector2(outIndex[1]);
@@ -2430,7 +2430,7 @@ public class BoxCheck : MonoBehaviour
 
 
                     }
-                    else if(aa&&!bb)
+                    else if(cornersDiagonal&&!edgesOpposite)
                     {
                         Vector2 v2_1 = BoxBase.getUcUeVector2(outIndex[0]);
                         Vector2 v2_2 = BoxBase.getUcUeVector2(outIndex[1]);
@@ -2469,36 +2469,36 @@ public class BoxCheck : MonoBehaviour
                         bool isCorotatio = pb.isUcUeCoRotatio(outArray);
                         if (isCorotatio)
                         {
-                            int aaabb = pb.isUcConnect2UeLRindex(myInts1[0],-1);
-                            if (aaabb != -1)
+                            int tid1 = pb.isUcConnect2UeLRindex(myInts1[0],-1);
+                            if (tid1 != -1)
                             {
                                 pllIndex = 17;
-                                aaabb = iins[aaabb];
-                                setAngle = BoxBase.Hash_MPosTOAngle(aaabb, 41);
+                                tid1 = iins[tid1];
+                                setAngle = BoxBase.Hash_MPosTOAngle(tid1, 41);
                             }
                             else
                             {
                                 pllIndex = 16;
-                                aaabb = pb.isUcConnect2UeLRindex(myInts1[0],1);
-                                aaabb = iins[aaabb];
-                                setAngle = BoxBase.Hash_MPosTOAngle(aaabb, 45);
+                                tid1 = pb.isUcConnect2UeLRindex(myInts1[0],1);
+                                tid1 = iins[tid1];
+                                setAngle = BoxBase.Hash_MPosTOAngle(tid1, 45);
                             }
                         }
                         else
                         {
-                            int aaabb = pb.isUcConnect2UeLRindex(myInts1[0], -1);
-                            if (aaabb != -1)
+                            int tid1 = pb.isUcConnect2UeLRindex(myInts1[0], -1);
+                            if (tid1 != -1)
                             {
                                 pllIndex = 18;
-                                aaabb = iins[aaabb];
-                                setAngle = BoxBase.Hash_MPosTOAngle(aaabb, 45);
+                                tid1 = iins[tid1];
+                                setAngle = BoxBase.Hash_MPosTOAngle(tid1, 45);
                             }
                             else
                             {
                                 pllIndex = 15;
-                                aaabb = pb.isUcConnect2UeLRindex(myInts1[0], 1);
-                                aaabb = iins[aaabb];
-                                setAngle = BoxBase.Hash_MPosTOAngle(aaabb, 47);
+                                tid1 = pb.isUcConnect2UeLRindex(myInts1[0], 1);
+                                tid1 = iins[tid1];
+                                setAngle = BoxBase.Hash_MPosTOAngle(tid1, 47);
                             }
                         }
                     }
@@ -2603,11 +2603,11 @@ public class BoxCheck : MonoBehaviour
     
             foreach (int tid in oouts)
             {
-            int forangle = BoxBase.TextureidToKey(tid/10*10+4).InitColor;
+            int centreColor = BoxBase.TextureidToKey(tid/10*10+4).InitColor;
 
-            int setangle = BoxBase.TextureidToKey(tid).InitColor;
+            int stickerColor = BoxBase.TextureidToKey(tid).InitColor;
 
-                if (setangle != forangle)
+                if (stickerColor != centreColor)
                 {
                 return false;
                 }
@@ -2930,9 +2930,9 @@ public class BoxCheck : MonoBehaviour
 
     private bool isMedgeCorrectFromDCorner(EveryBox eb)
     {
-        bool aa = BoxBase.GetSameColorTcP2L(eb, 4) != null || (isEbPosCorrect(eb));
+        bool onTopOrPlaced = BoxBase.GetSameColorTcP2L(eb, 4) != null || (isEbPosCorrect(eb));
       
-        if (!aa)
+        if (!onTopOrPlaced)
         {
             return false;
         }
@@ -2940,8 +2940,8 @@ public class BoxCheck : MonoBehaviour
         int waistId = BoxBase.Color2InEveryBoxP2L(eb,5);
         List<EveryBox> willWaistEb = BoxBase.FindotherColorEb(Vb.EdgeBox,4,5);
         EveryBox mWaistEb = BoxBase.FindWaistBoxP2L(willWaistEb, waistId);
-        aa = BoxBase.GetSameColorTcP2L(mWaistEb, 4) != null || (isEbPosCorrect(mWaistEb));
-        if (!aa)
+        onTopOrPlaced = BoxBase.GetSameColorTcP2L(mWaistEb, 4) != null || (isEbPosCorrect(mWaistEb));
+        if (!onTopOrPlaced)
         {
             return false;
 
@@ -2952,9 +2952,9 @@ public class BoxCheck : MonoBehaviour
 
     private bool isBoxPosError(EveryBox eb)
     {
-        bool aa = BoxBase.GetSameColorTcP2L(eb, 4) != null || (isEbPosCorrect(eb));
+        bool onTopOrPlaced = BoxBase.GetSameColorTcP2L(eb, 4) != null || (isEbPosCorrect(eb));
 
-        if (!aa)
+        if (!onTopOrPlaced)
         {
             return false;
         }
@@ -2970,8 +2970,8 @@ public class BoxCheck : MonoBehaviour
         int waistId = BoxBase.Color2InEveryBoxP2L(eb,5);
         List<EveryBox> willWaistEb = BoxBase.FindotherColorEb(Vb.EdgeBox,4,5);
         EveryBox mWaistEb = BoxBase.FindWaistBoxP2L(willWaistEb, waistId);
-        bool aa = BoxBase.GetSameColorTcP2L(mWaistEb, 4) != null || (isEbPosCorrect(mWaistEb));
-        if (!aa)
+        bool onTopOrPlaced = BoxBase.GetSameColorTcP2L(mWaistEb, 4) != null || (isEbPosCorrect(mWaistEb));
+        if (!onTopOrPlaced)
         {
             return mWaistEb;
 
