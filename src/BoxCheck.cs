@@ -2924,8 +2924,7 @@ public class BoxCheck : MonoBehaviour
     {
         int forIC = BoxBase.Color2InEveryBoxP2L(eb, 5);//获取应该匹配得外部颜色
         int forIT = BoxBase.Color2InEveryBoxForTid(eb, 5);//获取实际匹配得外部颜色
-        bool aa = forIC == forIT;
-        return aa;
+        return forIC == forIT;
     }
 
     private bool isMedgeCorrectFromDCorner(EveryBox eb)
@@ -3166,8 +3165,7 @@ public class BoxCheck : MonoBehaviour
             int[] setEdgesPos = BoxBase.GetEdgeLRArrayP2L(mindex1);
             int mindex = BoxBase.SameIntinArrayIndex(wh_for.TextureId % 10, setEdgesPos);
 
-            bool resultb = BoxBase.isEveryBoxRest(mCeb);
-            if (resultb)
+            if (BoxBase.isEveryBoxRest(mCeb))
             {
                 TextureControl waistTc = BoxBase.GetSameColorTcP2L(mWaistEb, 4);
                 TextureControl backTc = BoxBase.FindUpCornerLRTextureP2L(mCeb, 2);
@@ -3279,8 +3277,7 @@ public class BoxCheck : MonoBehaviour
             int waistId = BoxBase.Color2InEveryBoxP2L(myWaistEb,5);
             if (dIP2L == waistId)
             {
-                bool resultb = BoxBase.isEveryBoxRest(mCeb);
-                if (resultb)
+                if (BoxBase.isEveryBoxRest(mCeb))
                 {
                     if (BoxBase.FindUpCornerLRTextureP2L(myWaistEb, 5).InitColor != BoxBase.FindUpCornerLRTextureP2L(mCeb, 2).InitColor)
                     {
