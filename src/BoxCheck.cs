@@ -1196,11 +1196,11 @@ public class BoxCheck : MonoBehaviour
                 {
                     // Substate 1 or 2 records which side the corner faces. The controller reads it
                     // to pick the insertion direction.
-                    Vb.State_Now = Bc.State_BC = (BoxesControl.E_Dcorner)1;
+                    Vb.State_Now = Bc.State_BC = BoxesControl.E_Dcorner.Right;
                 }
                 else
                 {
-                    Vb.State_Now = Bc.State_BC = (BoxesControl.E_Dcorner)2;
+                    Vb.State_Now = Bc.State_BC = BoxesControl.E_Dcorner.Front;
                 }
                 Vb.IsCheckTc = false;
 
@@ -1214,13 +1214,13 @@ public class BoxCheck : MonoBehaviour
                     Vb.WillMoveEb = willDcornerEb4[0];
                     // Substate 4 handles corners not in the top positions. Substate 3 handles
                     // those whose down colour points up.
-                    Vb.State_Now = Bc.State_BC = (BoxesControl.E_Dcorner)4;
+                    Vb.State_Now = Bc.State_BC = BoxesControl.E_Dcorner.Buttom;
                     Vb.IsCheckTc = false;
                 }
                 else
                 {
                     Vb.WillMoveEb = willDcornerEb1[0];
-                    Vb.State_Now = Bc.State_BC = (BoxesControl.E_Dcorner)3;
+                    Vb.State_Now = Bc.State_BC = BoxesControl.E_Dcorner.Top;
                     Vb.IsCheckTc = false;
                 }
 
@@ -1285,7 +1285,7 @@ public class BoxCheck : MonoBehaviour
                         }
 
                     }
-                    Vb.State_Now = Bc.State_Me = (BoxesControl.E_Medge)1;
+                    Vb.State_Now = Bc.State_Me = BoxesControl.E_Medge.Right;
                 }
                 else
                 {
@@ -1304,7 +1304,7 @@ public class BoxCheck : MonoBehaviour
                         }
 
                     }
-                    Vb.State_Now = Bc.State_Me = (BoxesControl.E_Medge)2;
+                    Vb.State_Now = Bc.State_Me = BoxesControl.E_Medge.Left;
 
                 }
                 Vb.IsCheckTc = false;
@@ -1327,7 +1327,7 @@ public class BoxCheck : MonoBehaviour
                     }
 
                 }
-                Vb.State_Now = Bc.State_Me = (BoxesControl.E_Medge)3;
+                Vb.State_Now = Bc.State_Me = BoxesControl.E_Medge.Middle;
                 Vb.IsCheckTc = false;
             }
             else
@@ -1395,7 +1395,7 @@ public class BoxCheck : MonoBehaviour
                         FindCenter_RorF();
                         break;
                 }
-                Vb.State_Now = Bc.State_Y = (BoxesControl.E_Ycross)1;
+                Vb.State_Now = Bc.State_Y = BoxesControl.E_Ycross.One;
                 Vb.IsCheckTc = false;
             }
             else
@@ -1458,7 +1458,7 @@ public class BoxCheck : MonoBehaviour
                                 break;
                             }
                         }
-                        Vb.State_Now = Bc.State_Yc = (BoxesControl.E_Ycorner)1;
+                        Vb.State_Now = Bc.State_Yc = BoxesControl.E_Ycorner.One;
                         Vb.IsCheckTc = false;
                         break;
                     case 4:
@@ -1511,7 +1511,7 @@ public class BoxCheck : MonoBehaviour
                             }
 
                         }
-                        Vb.State_Now = Bc.State_Yc = (BoxesControl.E_Ycorner)1;
+                        Vb.State_Now = Bc.State_Yc = BoxesControl.E_Ycorner.One;
                         Vb.IsCheckTc = false;
                         break;
                     case 5:
@@ -1587,7 +1587,7 @@ public class BoxCheck : MonoBehaviour
                                 break;
                             }
                         }
-                        Vb.State_Now = Bc.State_Yc = (BoxesControl.E_Ycorner)1;
+                        Vb.State_Now = Bc.State_Yc = BoxesControl.E_Ycorner.One;
                         Vb.IsCheckTc = false;
                         break;
                 }
@@ -1636,7 +1636,7 @@ public class BoxCheck : MonoBehaviour
                     }
                    Bc.RotationCenter = BoxBase.TextureidToKey(44);
                    Bc.RotationAngle = angle;
-                    Vb.State_Now = Bc.state_Uc = (BoxesControl.E_Ucorner)3;
+                    Vb.State_Now = Bc.state_Uc = BoxesControl.E_Ucorner.Rest;
                 }
                 else
                 {
@@ -1648,7 +1648,7 @@ public class BoxCheck : MonoBehaviour
                         Bc.center_D = BoxBase.TextureidToKey(4);
                         Bc.center_U = BoxBase.TextureidToKey(14);
                         Bc.center_R = BoxBase.TextureidToKey(34);
-                        Vb.State_Now = Bc.state_Uc = (BoxesControl.E_Ucorner)2;
+                        Vb.State_Now = Bc.state_Uc = BoxesControl.E_Ucorner.One;
                         Vb.IsCheckTc = false;
                     }
                     else
@@ -1667,7 +1667,7 @@ public class BoxCheck : MonoBehaviour
                         {
                             Bc.RotationCenter = BoxBase.TextureidToKey(44);
                             Bc.RotationAngle = 90;
-                            Vb.State_Now = Bc.state_Uc = (BoxesControl.E_Ucorner)3;
+                            Vb.State_Now = Bc.state_Uc = BoxesControl.E_Ucorner.Rest;
                         }
                         if (Vb.HomingTc != null)
                         {
@@ -1692,7 +1692,7 @@ public class BoxCheck : MonoBehaviour
                             Bc.center_U = BoxBase.TextureidToKey(angle * 10 + 4);
                             angle = BoxBase.FindTcOppositeTcInitColor(tempTc2);
                             Bc.center_R = BoxBase.TextureidToKey(angle * 10 + 4);
-                            Vb.State_Now = Bc.state_Uc = (BoxesControl.E_Ucorner)2;
+                            Vb.State_Now = Bc.state_Uc = BoxesControl.E_Ucorner.One;
                             Vb.IsCheckTc = false;
 
                         }
@@ -1706,7 +1706,7 @@ public class BoxCheck : MonoBehaviour
 
 
 
-                Vb.State_Now = Bc.state_Uc = (BoxesControl.E_Ucorner)4;
+                Vb.State_Now = Bc.state_Uc = BoxesControl.E_Ucorner.Over;
                 Vb.HomingTc = null;
                 Vb.IsCheckTc = true;
                 Check_E_Uedge();
@@ -1759,7 +1759,7 @@ public class BoxCheck : MonoBehaviour
                     Bc.center_U = BoxBase.TextureidToKey(44);
 
                 }
-                Vb.State_Now = Bc.State_Ue = (BoxesControl.E_Uedge)2;
+                Vb.State_Now = Bc.State_Ue = BoxesControl.E_Uedge.One;
                 Vb.IsCheckTc = false;
 
 
@@ -1767,7 +1767,7 @@ public class BoxCheck : MonoBehaviour
             else
             {
 
-                Vb.State_Now = Bc.State_Ue = (BoxesControl.E_Uedge)4;
+                Vb.State_Now = Bc.State_Ue = BoxesControl.E_Uedge.Over;
                 // When the centres need no orientation fix, the game resets to Init and AI state
                 // clears. Otherwise centre alignment runs next.
                 if (!Bc.IsCenTerNeedhoming)
@@ -1852,7 +1852,7 @@ public class BoxCheck : MonoBehaviour
                         // sign is passed to the controller.
                         Vb.IsAngleInveser = tempI == 90 ? 1 : -1;
 
-                        Vb.State_Now = Bc.State_Cc = (BoxesControl.E_Center)2;
+                        Vb.State_Now = Bc.State_Cc = BoxesControl.E_Center.Two;
 
                     }
                     else
@@ -1879,7 +1879,7 @@ public class BoxCheck : MonoBehaviour
                                 }
                                 Vb.IsAngleInveser = tempI == 90 ? 1 : -1;
 
-                                Vb.State_Now = Bc.State_Cc = (BoxesControl.E_Center)2;
+                                Vb.State_Now = Bc.State_Cc = BoxesControl.E_Center.Two;
                             }
                             if (tempEb1 == null && tempEbList2.Count == 1)
                             {
@@ -1927,7 +1927,7 @@ public class BoxCheck : MonoBehaviour
                                     }
                                     Vb.IsAngleInveser = tempI == 90 ? 1 : -1;
 
-                                    Vb.State_Now = Bc.State_Cc = (BoxesControl.E_Center)2;
+                                    Vb.State_Now = Bc.State_Cc = BoxesControl.E_Center.Two;
                                 }
 
                                 if (tempEb1 == null && tempEbList1.Count == 2)
@@ -1970,7 +1970,7 @@ public class BoxCheck : MonoBehaviour
                             }
                             Vb.IsAngleInveser = tempI == 90 ? 1 : -1;
 
-                            Vb.State_Now = Bc.State_Cc = (BoxesControl.E_Center)2;
+                            Vb.State_Now = Bc.State_Cc = BoxesControl.E_Center.Two;
                         }
 
 
@@ -1988,7 +1988,7 @@ public class BoxCheck : MonoBehaviour
                     Bc.center_L = tempTc = BoxBase.TextureidToKey(tempTc.TextureId / 10 * 10 + 4);//这个中心块在左边
                     tempI = BoxBase.GetIOppositeI(tempTc.InitColor);//这个左边中心块的对面的中心块是我们需要选择的
                     Bc.center_R = BoxBase.TextureidToKey(tempI * 10 + 4);//中心块
-                    Vb.State_Now = Bc.State_Cc = (BoxesControl.E_Center)1;
+                    Vb.State_Now = Bc.State_Cc = BoxesControl.E_Center.one;
 
 
                 }
@@ -2003,7 +2003,7 @@ public class BoxCheck : MonoBehaviour
                 // Init.
                 Bc.gameState = BoxesControl.GameState.Init;
                 Vb.IsOnce = true;
-                Vb.State_Now = Bc.State_Cc = (BoxesControl.E_Center)3;
+                Vb.State_Now = Bc.State_Cc = BoxesControl.E_Center.over;
 
 
                 Bc.AiReState();
@@ -2667,7 +2667,7 @@ public class BoxCheck : MonoBehaviour
 
             // The stage value 3 is written both to the oll state and to Vb.State_Now, so later
             // stage checks that read State_Now start from it.
-            Vb.State_Now = Bc.State_oll = (BoxesControl.E_oll)3;
+            Vb.State_Now = Bc.State_oll = BoxesControl.E_oll.Over;
             pllcontrol();
 
 
@@ -2914,7 +2914,7 @@ public class BoxCheck : MonoBehaviour
         {
             Bc.State_BC = BoxesControl.E_Dcorner.Over;
             Bc.State_Me = BoxesControl.E_Medge.Over;
-            Vb.State_Now = Bc.state_p2l = (BoxesControl.E_P2L)3;
+            Vb.State_Now = Bc.state_p2l = BoxesControl.E_P2L.over;
             ollControl();
         }
 
