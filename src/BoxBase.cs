@@ -2195,8 +2195,7 @@ public static class BoxBase {
         Quaternion rot1 = fromEb.totalRotation;
         Quaternion rot2 = Quaternion.Euler(toV);
 
-        float aiss = Quaternion.Angle(rot1, rot2);
-        return aiss;
+        return Quaternion.Angle(rot1, rot2);
     }
 
     //返回中心box的当前角度  returnCenterBoxAngle
