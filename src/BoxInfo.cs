@@ -8,12 +8,12 @@ public class BoxInfo : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        Transform obj = GameObject.Instantiate(BoxBase.Ac.Prefabs_topCenter_Sphere) as Transform;
-        obj.transform.parent = transform.parent.parent;
-        obj.position = transform.position;
-        obj.localRotation = Quaternion.identity;
-        obj.localScale = Vector3.one;
-        obj.name = "Loc";
+        Transform marker = GameObject.Instantiate(BoxBase.Ac.Prefabs_topCenter_Sphere) as Transform;
+        marker.transform.parent = transform.parent.parent;
+        marker.position = transform.position;
+        marker.localRotation = Quaternion.identity;
+        marker.localScale = Vector3.one;
+        marker.name = "Loc";
 	}
 	
 	// Update is called once per frame
