@@ -15,14 +15,14 @@ public class CenterCubeClick : MonoBehaviour {
         myTc = transform.GetComponentInParent<TextureControl>();
     }
 
-    float value;
+    float pulse;
     /// <summary>
     /// Pulses scale between 0.6 and 0.8.
     /// </summary>
     void Update()
     {
-        value = Mathf.PingPong(Time.time*.4f,.2f);
-        transform.localScale = Vector3.one*(value+.6f);
+        pulse = Mathf.PingPong(Time.time*.4f,.2f);
+        transform.localScale = Vector3.one*(pulse+.6f);
     }
 
     /// <summary>
@@ -41,24 +41,24 @@ public class CenterCubeClick : MonoBehaviour {
         {
             if (total%2==1)
             {                
-                Transform obj =
+                Transform marker =
                     Instantiate(BoxBase.Ac.Prefabs_center) as Transform;
 
                 // Marker is placed on the cross-opposite face of the same group and its face is
                 // locked until reset.
-                int i = BoxBase.findCrossOppositeId(InstantiateMeTC.TextureId % 10);
+                int oppositeId = BoxBase.findCrossOppositeId(InstantiateMeTC.TextureId % 10);
 
-                i = InstantiateMeTC.TextureId/10*10 + i;
+                oppositeId = InstantiateMeTC.TextureId/10*10 + oppositeId;
 
-                TextureControl tempTc = BoxBase.TextureidToKey(i);
+                TextureControl tempTc = BoxBase.TextureidToKey(oppositeId);
                 Transform parent1 = tempTc.transform.GetComponentInChildren<ThisIsClone>().transform;
-                obj.parent = parent1;
-                obj.localScale = Vector3.one;
-                obj.localPosition = Vector3.zero;
-                obj.localEulerAngles = Vector3.zero;
+                marker.parent = parent1;
+                marker.localScale = Vector3.one;
+                marker.localPosition = Vector3.zero;
+                marker.localEulerAngles = Vector3.zero;
 
                 // Links both markers both ways so either one can undo the pair.
-                CenterCubeClick ccc = obj.GetComponentInChildren<CenterCubeClick>();
+                CenterCubeClick ccc = marker.GetComponentInChildren<CenterCubeClick>();
                 myInstantiateCC = ccc;
                 ccc.InstantiateMeTC = myTc;
                 ccc.RotateEB = RotateEB;
