@@ -830,17 +830,17 @@ public class EveryBox : MonoBehaviour
     {
         string letterName = BoxBase.GetLetterName(ebId);
         string signName = BoxBase.FindSignName(angle);
-        GameObject obj = NGUITools.AddChild(BoxBase.allGT.StepLabels.gameObject, BoxBase.Ac.Prefabs_AiStep.gameObject);
+        GameObject stepLabel = NGUITools.AddChild(BoxBase.allGT.StepLabels.gameObject, BoxBase.Ac.Prefabs_AiStep.gameObject);
         UILabel[] labels = new UILabel[0];
-        labels = obj.GetComponentsInChildren<UILabel>();
+        labels = stepLabel.GetComponentsInChildren<UILabel>();
         labels[0].text = letterName; labels[1].text = signName;
-        StepClick sc = obj.GetComponent<StepClick>();
+        StepClick sc = stepLabel.GetComponent<StepClick>();
         sc.myId = id;
         sc.StepId = stepId;
         Vb.AllSc.Add(sc);
         if (Vb.StepNumber == 0)
         {
-            BoxBase.FirstStep = obj.transform;
+            BoxBase.FirstStep = stepLabel.transform;
         }
     }
 }
