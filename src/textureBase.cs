@@ -268,15 +268,15 @@ public class textureBase : MonoBehaviour
 	private List<int> getMinMaxCid(int[] array, int index)
 	{
 		List<int> list = new List<int>();
-		int num = index - 1;
-		int num2 = index + 1;
-		if (num >= 0)
+		int prev = index - 1;
+		int next = index + 1;
+		if (prev >= 0)
 		{
-			list.Add(array[num]);
+			list.Add(array[prev]);
 		}
-		if (num2 < array.Length)
+		if (next < array.Length)
 		{
-			list.Add(array[num2]);
+			list.Add(array[next]);
 		}
 		return list;
 	}
@@ -288,9 +288,9 @@ public class textureBase : MonoBehaviour
 	private void OnClick()
 	{
         Rect rect = new Rect(0f, 0.78f, 0.3f, 0.21f);
-        Vector2 a = Input.mousePosition;
+        Vector2 mousePos = Input.mousePosition;
         Camera guiCamera = BoxBase.Ac.GuiCamera;
-        Vector2 vector2 = guiCamera.ScreenToViewportPoint(a);
+        Vector2 viewportPos = guiCamera.ScreenToViewportPoint(mousePos);
         // In select mode the tap goes to the cube itself, and none of the state checks below
         // apply.
         if (BoxBase.Ac.selectState == AnimationControl.SelectState.Selelct)
@@ -306,7 +306,7 @@ public class textureBase : MonoBehaviour
         {
             return;
         }
-        if (rect.Contains(vector2))
+        if (rect.Contains(viewportPos))
         {
             return;
         }
@@ -339,31 +339,30 @@ public class textureBase : MonoBehaviour
 			}
 			mylist.Clear();
             ArrowControl ar = this.myinscube.NowArrow.GetComponent<ArrowControl>();
-			textureBase[] array = selectTbArray(ar.RotateCode);
-			for (int i = 0; i < array.Length; i++)
+			textureBase[] layerTiles = selectTbArray(ar.RotateCode);
+			for (int i = 0; i < layerTiles.Length; i++)
 			{
-				textureBase item = array[i];
-				mylist.Add(item);
+				mylist.Add(layerTiles[i]);
 			}
 			for (int j = 0; j < this.center.Length; j++)
 			{
-				textureBase item2 = center[j];
-				if (!mylist.Contains(item2))
+				textureBase centerTile = center[j];
+				if (!mylist.Contains(centerTile))
 				{
-					mylist.Add(item2);
+					mylist.Add(centerTile);
 				}
 			}
 			for (int k = 0; k < mylist.Count; k++)
 			{
-				textureBase textureBase = mylist[k];
-				if (textureBase.myRend != null)
+				textureBase tile = mylist[k];
+				if (tile.myRend != null)
 				{
-					CubeBase componentInParent = textureBase.myRend.transform.GetComponentInParent<CubeBase>();
-					Renderer componentInChildren = componentInParent.transform.GetComponentInChildren<Renderer>();
-					if (this.myinscube.cubesRenderer.Contains(componentInChildren))
+					CubeBase cube = tile.myRend.transform.GetComponentInParent<CubeBase>();
+					Renderer cubeRenderer = cube.transform.GetComponentInChildren<Renderer>();
+					if (this.myinscube.cubesRenderer.Contains(cubeRenderer))
 					{
-						componentInChildren.material = this.myinscube.matBlack;
-						this.myinscube.cubesRenderer.Remove(componentInChildren);
+						cubeRenderer.material = this.myinscube.matBlack;
+						this.myinscube.cubesRenderer.Remove(cubeRenderer);
 					}
 				}
 			}
@@ -393,61 +392,60 @@ public class textureBase : MonoBehaviour
 		{
 			if (this.myinscube.NowArrow == null)
 			{
-				Transform transform = UnityEngine.Object.Instantiate(this.myinscube.Pj_arrow) as Transform;
-				transform.parent = this.myinscube.transform;
-				transform.localScale = Vector3.one;
-				transform.localRotation = base.transform.localRotation;
+				Transform arrow = UnityEngine.Object.Instantiate(this.myinscube.Pj_arrow) as Transform;
+				arrow.parent = this.myinscube.transform;
+				arrow.localScale = Vector3.one;
+				arrow.localRotation = base.transform.localRotation;
 				// Pushes the arrow 10% outward from the face, then offsets it by the cube's own
 				// position.
-				transform.localPosition = base.transform.localPosition * 1.1f + this.myCbTran.localPosition;
+				arrow.localPosition = base.transform.localPosition * 1.1f + this.myCbTran.localPosition;
 				this.myinscube.ArrowButtons.localScale = Vector3.one;
 				this.myinscube.ArrowButtons.GetChild(2).localScale = Vector3.one;
-				this.myinscube.NowArrow = transform;
-				ArrowControl ac = transform.GetComponent<ArrowControl>();
+				this.myinscube.NowArrow = arrow;
+				ArrowControl ac = arrow.GetComponent<ArrowControl>();
 				ac.RotateCode = getArrayCode();
-				Vector3 vector = selectAxis();
-				Vector3 from = this.myinscube.centerPoint.transform.TransformDirection(vector);
-				Vector3 to = transform.GetChild(0).TransformDirection(Vector3.right);
-				float num = Vector3.Angle(from, to);
-				int num2 = 0;
+				Vector3 axis = selectAxis();
+				Vector3 from = this.myinscube.centerPoint.transform.TransformDirection(axis);
+				Vector3 to = arrow.GetChild(0).TransformDirection(Vector3.right);
+				float angle = Vector3.Angle(from, to);
+				int flip = 0;
 				// Arrow rotation is the angle between the layer axis and the arrow's local right,
 				// minus 90. On these faces the angle from Vector3.Angle is unsigned, so 180 is
 				// added. For example, 30° gives -60, or 120 on the flipped faces.
-				if (vector == Vector3.forward || vector == Vector3.back)
+				if (axis == Vector3.forward || axis == Vector3.back)
                 {
                     if (colorId == 4)
                     {
-						num2 = 180;
+						flip = 180;
                     }
 				}
-				if (vector == Vector3.up || vector == Vector3.down)
+				if (axis == Vector3.up || axis == Vector3.down)
                 {
                     if(colorId == 1 || colorId == 2)
                     {
-						num2 = 180;
+						flip = 180;
 					}
 
                 }
-				transform.GetChild(0).localEulerAngles = Vector3.forward * (num - 90f + num2);
-				ArrowOnClickForM[] componentsInChildren = transform.GetComponentsInChildren<ArrowOnClickForM>();
+				arrow.GetChild(0).localEulerAngles = Vector3.forward * (angle - 90f + flip);
+				ArrowOnClickForM[] buttons = arrow.GetComponentsInChildren<ArrowOnClickForM>();
 
-                ArrowControl ac1 = transform.GetComponent<ArrowControl>();
+                ArrowControl ac1 = arrow.GetComponent<ArrowControl>();
                 if (!ac1.ListIndex.Contains(this.LayerIndex))
                 {
                     ac1.ListIndex.Add(this.LayerIndex);
                 }
-				ArrowOnClickForM[] array2 = componentsInChildren;
-				for (int l = 0; l < array2.Length; l++)
+				for (int l = 0; l < buttons.Length; l++)
 				{
-					ArrowOnClickForM arrowOnClickForM = array2[l];
+					ArrowOnClickForM arrowOnClickForM = buttons[l];
 					arrowOnClickForM.NowRotationTb = this;
 					arrowOnClickForM.myinscube = this.myinscube;
 					arrowOnClickForM.axis = selectAxis1();
 				}
                 ArrowControl acTmp = this.myinscube.ArrowButtons.GetComponent<ArrowControl>();
                 acTmp.ListIndex = ac1.ListIndex;
-				componentsInChildren = this.myinscube.ArrowButtons.GetComponentsInChildren<ArrowOnClickForM>();
-				foreach (ArrowOnClickForM arrowOnClickForM in componentsInChildren)
+				buttons = this.myinscube.ArrowButtons.GetComponentsInChildren<ArrowOnClickForM>();
+				foreach (ArrowOnClickForM arrowOnClickForM in buttons)
 				{
 					arrowOnClickForM.NowRotationTb = this;
 					arrowOnClickForM.myinscube = this.myinscube;
@@ -503,31 +501,30 @@ public class textureBase : MonoBehaviour
             {
                 ar1.ListIndex.Add(this.LayerIndex);
             }
-			textureBase[] array3 = selectTbArray(ar1.RotateCode);
-			for (int j = 0; j < array3.Length; j++)
+			textureBase[] layerTiles = selectTbArray(ar1.RotateCode);
+			for (int j = 0; j < layerTiles.Length; j++)
 			{
-				textureBase item = array3[j];
-				mylist.Add(item);
+				mylist.Add(layerTiles[j]);
 			}
 			for (int k = 0; k < this.center.Length; k++)
 			{
-				textureBase item2 = this.center[k];
-				if (!mylist.Contains(item2))
+				textureBase centerTile = this.center[k];
+				if (!mylist.Contains(centerTile))
 				{
-					mylist.Add(item2);
+					mylist.Add(centerTile);
 				}
 			}
 			for (int l = 0; l < mylist.Count; l++)
 			{
-				textureBase textureBase = mylist[l];
-				if (textureBase.myRend != null)
+				textureBase tile = mylist[l];
+				if (tile.myRend != null)
 				{
-					CubeBase componentInParent = textureBase.myRend.transform.GetComponentInParent<CubeBase>();
-					Renderer componentInChildren = componentInParent.transform.GetComponentInChildren<Renderer>();
-					if (!this.myinscube.cubesRenderer.Contains(componentInChildren))
+					CubeBase cube = tile.myRend.transform.GetComponentInParent<CubeBase>();
+					Renderer cubeRenderer = cube.transform.GetComponentInChildren<Renderer>();
+					if (!this.myinscube.cubesRenderer.Contains(cubeRenderer))
 					{
-						componentInChildren.material = this.myinscube.matWhite;
-						this.myinscube.cubesRenderer.Add(componentInChildren);
+						cubeRenderer.material = this.myinscube.matWhite;
+						this.myinscube.cubesRenderer.Add(cubeRenderer);
 					}
 				}
 			}
@@ -552,65 +549,64 @@ public class textureBase : MonoBehaviour
 			return;
 		}
 		this.myinscube.cubesRenderer.Clear();
-		List<Renderer> list = new List<Renderer>();
-		List<Renderer> list2 = new List<Renderer>();
-		Transform transform = UnityEngine.Object.Instantiate(this.myinscube.Pj_arrow) as Transform;
-        ArrowControl ac1 = transform.GetComponent<ArrowControl>();
+		List<Renderer> firstAxisRenderers = new List<Renderer>();
+		List<Renderer> secondAxisRenderers = new List<Renderer>();
+		Transform arrow = UnityEngine.Object.Instantiate(this.myinscube.Pj_arrow) as Transform;
+        ArrowControl ac1 = arrow.GetComponent<ArrowControl>();
         ac1.ListIndex.Add(this.myinscube.Order / 2);
-		transform.parent = this.myinscube.transform;
-		transform.localScale = Vector3.one;
-		transform.localRotation = base.transform.localRotation;
-		transform.localPosition = base.transform.localPosition * 1.1f + this.myCbTran.localPosition;
+		arrow.parent = this.myinscube.transform;
+		arrow.localScale = Vector3.one;
+		arrow.localRotation = base.transform.localRotation;
+		arrow.localPosition = base.transform.localPosition * 1.1f + this.myCbTran.localPosition;
 		this.myinscube.ArrowButtons.localScale = Vector3.one;
         this.myinscube.ArrowButtons1.localScale = Vector3.one;
 		// Hides the third button, matching the 180 arrows being turned off below.
 		this.myinscube.ArrowButtons.GetChild(2).localScale = Vector3.zero;
-		this.myinscube.NowArrow = transform;
+		this.myinscube.NowArrow = arrow;
 		string arrayCode = this.getArrayCode();
 		mylist.Clear();
-		textureBase[] array = selectTbArray(arrayCode.Substring(0, 1));
-		for (int i = 0; i < array.Length; i++)
+		textureBase[] layerTiles = selectTbArray(arrayCode.Substring(0, 1));
+		for (int i = 0; i < layerTiles.Length; i++)
 		{
-			textureBase item = array[i];
-			mylist.Add(item);
+			mylist.Add(layerTiles[i]);
 		}
 		for (int j = 0; j < mylist.Count; j++)
 		{
-			textureBase textureBase = mylist[j];
-            CubeBase componentInParent = textureBase.myRend.transform.GetComponentInParent<CubeBase>();
-			Renderer componentInChildren = componentInParent.transform.GetComponentInChildren<Renderer>();
-			if (!list.Contains(componentInChildren))
+			textureBase tile = mylist[j];
+            CubeBase cube = tile.myRend.transform.GetComponentInParent<CubeBase>();
+			Renderer cubeRenderer = cube.transform.GetComponentInChildren<Renderer>();
+			if (!firstAxisRenderers.Contains(cubeRenderer))
 			{
-				componentInChildren.material = this.myinscube.matWhite;
-				list.Add(componentInChildren);
+				cubeRenderer.material = this.myinscube.matWhite;
+				firstAxisRenderers.Add(cubeRenderer);
 			}
 		}
-		List<Vector3> list3 = selectListAxis();
-        Vector3 value = list3[0];
-		Vector3 from = this.myinscube.centerPoint.transform.TransformDirection(value);
-		Vector3 to = transform.GetChild(0).TransformDirection(Vector3.right);
-		float num = Vector3.Angle(from, to);
+		List<Vector3> axes = selectListAxis();
+        Vector3 axis = axes[0];
+		Vector3 from = this.myinscube.centerPoint.transform.TransformDirection(axis);
+		Vector3 to = arrow.GetChild(0).TransformDirection(Vector3.right);
+		float angle = Vector3.Angle(from, to);
 
-		int num2 = 0;
-		if (value == Vector3.forward || value == Vector3.back)
+		int flip = 0;
+		if (axis == Vector3.forward || axis == Vector3.back)
         {
             if (colorId == 4)
             {
-				num2 = 180;
+				flip = 180;
 			}
 
 		}
-        if(value == Vector3.up || value == Vector3.down)
+        if(axis == Vector3.up || axis == Vector3.down)
         {
             if(colorId == 1 || colorId == 2)
             {
-				num2 = 180;
+				flip = 180;
 			}
 
         }
-		transform.GetChild(0).localEulerAngles = Vector3.forward * (num - 90f + num2);
-		ArrowOnClickForM[] componentsInChildren = transform.GetComponentsInChildren<ArrowOnClickForM>();
-		foreach (ArrowOnClickForM arrowOnClickForM in componentsInChildren)
+		arrow.GetChild(0).localEulerAngles = Vector3.forward * (angle - 90f + flip);
+		ArrowOnClickForM[] buttons = arrow.GetComponentsInChildren<ArrowOnClickForM>();
+		foreach (ArrowOnClickForM arrowOnClickForM in buttons)
 		{
 			if (arrowOnClickForM.transform.name.Contains("180"))
 			{
@@ -619,69 +615,68 @@ public class textureBase : MonoBehaviour
 			arrowOnClickForM.NowRotationTb = this;
 			arrowOnClickForM.myinscube = this.myinscube;
 			arrowOnClickForM.axis = selectListAxis1(arrayCode.Substring(0, 1));
-			arrowOnClickForM.cR = list;
+			arrowOnClickForM.cR = firstAxisRenderers;
 		}
-		componentsInChildren = this.myinscube.ArrowButtons.GetComponentsInChildren<ArrowOnClickForM>();
+		buttons = this.myinscube.ArrowButtons.GetComponentsInChildren<ArrowOnClickForM>();
 		ArrowControl ac2 = this.myinscube.ArrowButtons.GetComponent<ArrowControl>();
         ac2.ListIndex.Clear();
         ac2.ListIndex.Add(this.myinscube.Order / 2);
-        foreach (ArrowOnClickForM arrowOnClickForM in componentsInChildren)
+        foreach (ArrowOnClickForM arrowOnClickForM in buttons)
 		{
 			arrowOnClickForM.NowRotationTb = this;
 			arrowOnClickForM.myinscube = this.myinscube;
 			arrowOnClickForM.axis = selectListAxis1(arrayCode.Substring(0, 1));
-			arrowOnClickForM.cR = list;
+			arrowOnClickForM.cR = firstAxisRenderers;
 		}
-		transform = UnityEngine.Object.Instantiate(this.myinscube.Pj_arrow) as Transform;
-        ArrowControl ac3 = transform.GetComponent<ArrowControl>();
+		arrow = UnityEngine.Object.Instantiate(this.myinscube.Pj_arrow) as Transform;
+        ArrowControl ac3 = arrow.GetComponent<ArrowControl>();
         ac3.ListIndex.Add(this.myinscube.Order / 2);
-		transform.parent = this.myinscube.transform;
-		transform.localScale = Vector3.one;
-		transform.localRotation = base.transform.localRotation;
-		transform.localPosition = base.transform.localPosition * 1.1f + this.myCbTran.localPosition;
-		this.myinscube.NowOtherArrow = transform;
+		arrow.parent = this.myinscube.transform;
+		arrow.localScale = Vector3.one;
+		arrow.localRotation = base.transform.localRotation;
+		arrow.localPosition = base.transform.localPosition * 1.1f + this.myCbTran.localPosition;
+		this.myinscube.NowOtherArrow = arrow;
 		mylist.Clear();
-		array = selectTbArray(arrayCode.Substring(1, 1));
-		for (int i = 0; i < array.Length; i++)
+		layerTiles = selectTbArray(arrayCode.Substring(1, 1));
+		for (int i = 0; i < layerTiles.Length; i++)
 		{
-			textureBase item = array[i];
-			mylist.Add(item);
+			mylist.Add(layerTiles[i]);
 		}
 		for (int j = 0; j < mylist.Count; j++)
 		{
-			textureBase textureBase = mylist[j];
-            CubeBase componentInParent = textureBase.myRend.transform.GetComponentInParent<CubeBase>();
+			textureBase tile = mylist[j];
+            CubeBase cube = tile.myRend.transform.GetComponentInParent<CubeBase>();
 
-			Renderer componentInChildren = componentInParent.transform.GetComponentInChildren<Renderer>();
-			if (!list2.Contains(componentInChildren))
+			Renderer cubeRenderer = cube.transform.GetComponentInChildren<Renderer>();
+			if (!secondAxisRenderers.Contains(cubeRenderer))
 			{
-				componentInChildren.material = this.myinscube.matWhite;
-				list2.Add(componentInChildren);
+				cubeRenderer.material = this.myinscube.matWhite;
+				secondAxisRenderers.Add(cubeRenderer);
 			}
 		}
-		value = list3[1];
-		from = this.myinscube.centerPoint.transform.TransformDirection(value);
-		to = transform.GetChild(0).TransformDirection(Vector3.right);
-		num = Vector3.Angle(from, to);
-		num2 = 0;
-        if (value == Vector3.forward || value == Vector3.back)
+		axis = axes[1];
+		from = this.myinscube.centerPoint.transform.TransformDirection(axis);
+		to = arrow.GetChild(0).TransformDirection(Vector3.right);
+		angle = Vector3.Angle(from, to);
+		flip = 0;
+        if (axis == Vector3.forward || axis == Vector3.back)
         {
             if (colorId == 4)
             {
-				num2 = 180;
+				flip = 180;
 			}
 
 		}
-        if(value ==  Vector3.up || value == Vector3.down)
+        if(axis ==  Vector3.up || axis == Vector3.down)
         {
             if(colorId == 1 || colorId == 2)
             {
-				num2 = 180;
+				flip = 180;
 			}
 		}
-		transform.GetChild(0).localEulerAngles = Vector3.forward * (num - 90f + num2);
-		componentsInChildren = transform.GetComponentsInChildren<ArrowOnClickForM>();
-		foreach (ArrowOnClickForM arrowOnClickForM in componentsInChildren)
+		arrow.GetChild(0).localEulerAngles = Vector3.forward * (angle - 90f + flip);
+		buttons = arrow.GetComponentsInChildren<ArrowOnClickForM>();
+		foreach (ArrowOnClickForM arrowOnClickForM in buttons)
 		{
 			if (arrowOnClickForM.transform.name.Contains("180"))
 			{
@@ -690,50 +685,49 @@ public class textureBase : MonoBehaviour
 			arrowOnClickForM.NowRotationTb = this;
 			arrowOnClickForM.myinscube = this.myinscube;
 			arrowOnClickForM.axis = selectListAxis1(arrayCode.Substring(1, 1));
-			arrowOnClickForM.cR = list2;
+			arrowOnClickForM.cR = secondAxisRenderers;
 		}
-		componentsInChildren = this.myinscube.ArrowButtons1.GetComponentsInChildren<ArrowOnClickForM>();
+		buttons = this.myinscube.ArrowButtons1.GetComponentsInChildren<ArrowOnClickForM>();
 		ArrowControl ac4 = this.myinscube.ArrowButtons1.GetComponent<ArrowControl>();
         ac4.ListIndex.Clear();
 		ac4.ListIndex.Add(this.myinscube.Order / 2);
-        foreach (ArrowOnClickForM arrowOnClickForM in componentsInChildren)
+        foreach (ArrowOnClickForM arrowOnClickForM in buttons)
 		{
 			arrowOnClickForM.NowRotationTb = this;
 			arrowOnClickForM.myinscube = this.myinscube;
 			arrowOnClickForM.axis = selectListAxis1(arrayCode.Substring(1, 1));
-			arrowOnClickForM.cR = list2;
+			arrowOnClickForM.cR = secondAxisRenderers;
 		}
 		// cubesRenderer gathers blocks from all three axes, so a later clear resets every whitened
 		// block.
 		mylist.Clear();
 		for (int j = 0; j < xAxis.Length; j++)
 		{
-			textureBase item = xAxis[j];
-			mylist.Add(item);
+			mylist.Add(xAxis[j]);
 		}
         for (int j = 0; j < yAxis.Length; j++)
         {
-            textureBase item = yAxis[j];
-            if (!mylist.Contains(item))
+            textureBase tile = yAxis[j];
+            if (!mylist.Contains(tile))
             {
-                mylist.Add(item);
+                mylist.Add(tile);
             }
         }
 		for (int j = 0; j < zAxis.Length; j++)
 		{
-			textureBase item = zAxis[j];
-			if (!mylist.Contains(item))
+			textureBase tile = zAxis[j];
+			if (!mylist.Contains(tile))
 			{
-				mylist.Add(item);
+				mylist.Add(tile);
 			}
 		}
-		foreach (textureBase textureBase in mylist)
+		foreach (textureBase tile in mylist)
 		{
-            CubeBase componentInParent = textureBase.myRend.transform.GetComponentInParent<CubeBase>();
-			Renderer componentInChildren = componentInParent.transform.GetComponentInChildren<Renderer>();
-			if (!this.myinscube.cubesRenderer.Contains(componentInChildren))
+            CubeBase cube = tile.myRend.transform.GetComponentInParent<CubeBase>();
+			Renderer cubeRenderer = cube.transform.GetComponentInChildren<Renderer>();
+			if (!this.myinscube.cubesRenderer.Contains(cubeRenderer))
 			{
-				this.myinscube.cubesRenderer.Add(componentInChildren);
+				this.myinscube.cubesRenderer.Add(cubeRenderer);
 			}
 		}
 		this.total++;
@@ -767,9 +761,9 @@ public class textureBase : MonoBehaviour
 
 	private void restRarray()
 	{
-		foreach (textureBase local in this.myinscube.rArray)
+		foreach (textureBase tile in this.myinscube.rArray)
 		{
-			local.total = 0;
+			tile.total = 0;
 		}
 	}
 }
