@@ -281,8 +281,7 @@ public class inscube : MonoBehaviour
             }
             f[k]=currY;
         }
-        Vector3 v2=new Vector3(f[0],f[1],f[2]);
-        return v2;
+        return new Vector3(f[0],f[1],f[2]);
     }
     #region 保存状态
     /// <summary>
@@ -390,13 +389,13 @@ public class inscube : MonoBehaviour
         }
         return s;
     }
-    private Vector3 changeToVector3(string[] r,int num)
+    private Vector3 changeToVector3(string[] r,int unit)
     {
         Vector3 s=Vector3.zero;
         for(int i=0;i<r.Length;i++)
         {
             string n=r[i];
-            s[i]=int.Parse(n)*num;
+            s[i]=int.Parse(n)*unit;
         }
         return s;
     }
@@ -718,9 +717,9 @@ public class inscube : MonoBehaviour
         yield return null;
         // Each face array is filled in hierarchy order, and Tid is the sticker's index in its
         // face.
-        textureBase[] array =myMatrix.transform.GetComponentsInChildren<textureBase>();
+        textureBase[] matrixStickers =myMatrix.transform.GetComponentsInChildren<textureBase>();
         int tid=0;
-        foreach(textureBase t in array)
+        foreach(textureBase t in matrixStickers)
         {
             if(t.transform.name=="before")
             {
@@ -730,7 +729,7 @@ public class inscube : MonoBehaviour
             }
         }
         tid=0;
-        foreach(textureBase t in array)
+        foreach(textureBase t in matrixStickers)
         {
             if(t.transform.name=="back")
             {
@@ -740,7 +739,7 @@ public class inscube : MonoBehaviour
             }
         }
         tid=0;
-        foreach(textureBase t in array)
+        foreach(textureBase t in matrixStickers)
         {
             if(t.transform.name=="left")
             {
@@ -750,7 +749,7 @@ public class inscube : MonoBehaviour
             }
         }
         tid=0;
-        foreach(textureBase t in array)
+        foreach(textureBase t in matrixStickers)
         {
             if(t.transform.name=="right")
             {
@@ -760,7 +759,7 @@ public class inscube : MonoBehaviour
             }
         }
         tid=0;
-        foreach(textureBase t in array)
+        foreach(textureBase t in matrixStickers)
         {
             if(t.transform.name=="top")
             {
@@ -770,7 +769,7 @@ public class inscube : MonoBehaviour
             }
         }
         tid=0;
-        foreach(textureBase t in array)
+        foreach(textureBase t in matrixStickers)
         {
             if(t.transform.name=="down")
             {
@@ -1289,17 +1288,17 @@ public class inscube : MonoBehaviour
     }
     public bool isPlay;
     public bool isDownloaded;
-    public void StartDemoPlay(string[] array)
+    public void StartDemoPlay(string[] steps)
     {
         isPlay=true;
-        StartCoroutine(demoplay(array));
+        StartCoroutine(demoplay(steps));
     }
 
-    private IEnumerator demoplay(string[] array)
+    private IEnumerator demoplay(string[] steps)
     {
         yield return null;
         int i=0;
-        while(isPlay&&i<array.Length)
+        while(isPlay&&i<steps.Length)
         {
             if (boxStatu != inscube.BoxStatu.reStart)
             {
@@ -1310,7 +1309,7 @@ public class inscube : MonoBehaviour
                 smooth=0.05f+BoxBase.allGT.Ui_Sd.value*0.2f;
             }
             
-            demo(array[i]);
+            demo(steps[i]);
             while(isStartRotate)
             {
                 yield return null;
