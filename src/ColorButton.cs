@@ -87,13 +87,13 @@ public class ColorButton : MonoBehaviour
     /// <summary>
     /// Argument sets the remaining count; zero shows the label in red.
     /// </summary>
-    public void ReSet(int colorId)
+    public void ReSet(int count)
     {
         IsPlay = false;
         transform.localScale=Vector3.one;
-        Reserve = colorId;
-        MyLabel.text = colorId.ToString();
-        if (colorId==0)
+        Reserve = count;
+        MyLabel.text = count.ToString();
+        if (count==0)
         {
             MyLabel.color=Color.red;
         }
