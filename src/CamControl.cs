@@ -40,8 +40,8 @@ public class CamControl : MonoBehaviour {
 
     private void Update()
     {
-        float one = crvHeight.Evaluate(transform.position.y);   
-        float another = crvLower.Evaluate( transform.position.y);
+        float heightFactor = crvHeight.Evaluate(transform.position.y);   
+        float lowerFactor = crvLower.Evaluate( transform.position.y);
 
         if (Input.GetMouseButton(0))
         {
@@ -49,11 +49,11 @@ public class CamControl : MonoBehaviour {
             // sign moves down and uses the floor curve.
             if (Input.GetAxis("Mouse Y") < 0)
             {
-                posMove.y -= Input.GetAxis("Mouse Y") * one;
+                posMove.y -= Input.GetAxis("Mouse Y") * heightFactor;
             }
             else
             {
-                posMove.y-= Input.GetAxis("Mouse Y") * another;
+                posMove.y-= Input.GetAxis("Mouse Y") * lowerFactor;
             }
 
             angleSpeed -= Mathf.Abs(Mathf.Pow(Input.GetAxis("Mouse X"), 1)) * Mathf.Sign(Input.GetAxis("Mouse X")) * 50;
@@ -67,12 +67,12 @@ public class CamControl : MonoBehaviour {
         angleSpeed = Mathf.Lerp(angleSpeed, 0, Time.deltaTime * 5);
         angle += angleSpeed * Time.deltaTime;
 
-        float radius2;
+        float orbitRadius;
 
         // At the top the orbit radius halves, e.g. radius 3 gives 1.5 where the curve reaches 0.
-        radius2 = Mathf.Lerp(radius * .5f, radius, one);
+        orbitRadius = Mathf.Lerp(radius * .5f, radius, heightFactor);
 
-        Vector2 pos = new Vector2(Mathf.Cos(angle * Mathf.Deg2Rad) * (radius2), Mathf.Sin(angle * Mathf.Deg2Rad) * (radius2));
+        Vector2 pos = new Vector2(Mathf.Cos(angle * Mathf.Deg2Rad) * (orbitRadius), Mathf.Sin(angle * Mathf.Deg2Rad) * (orbitRadius));
 
         float x = pos.x;
         float z = pos.y;
@@ -86,7 +86,7 @@ public class CamControl : MonoBehaviour {
             // Above the flat part of the curve, upward push is damped harder as the curve drops.
             if (transform.position.y > maxHeight-heightRate)
             {
-                posMove.y = Mathf.Lerp(posMove.y,0,(1-one));
+                posMove.y = Mathf.Lerp(posMove.y,0,(1-heightFactor));
             }
         }
 
