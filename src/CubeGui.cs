@@ -53,9 +53,8 @@ public class CubeGui : MonoBehaviour{
 			if(BoxBase.GuiIsMoving )return;
 			if(Bc.State==BoxesControl.BoxesState.Moving) return;
 			if(!Bc.IsEditCube)return;
-			BoxesControl.GameState tempgameState=BoxesControl.GameState.EditColor;
 			Bc.gameState=BoxesControl.GameState.EditColor;
-			Bc.TempgameState=tempgameState;
+			Bc.TempgameState=BoxesControl.GameState.EditColor;
 			Bc.ReSetHash(true);
 				if(Bc.IsChecked()){
 					foreach(TextureControl tc in Vb.AllTexture){
@@ -92,9 +91,8 @@ public class CubeGui : MonoBehaviour{
 			if(BoxBase.GuiIsMoving )return;
 			if(Bc.State==BoxesControl.BoxesState.Moving) return;
 			if(PlayerPrefs.GetInt("TcInitColor0")==0)return;
-			BoxesControl.GameState tempState1=BoxesControl.GameState.EditColor;
 			Bc.gameState=BoxesControl.GameState.EditColor;
-			Bc.TempgameState=tempState1;
+			Bc.TempgameState=BoxesControl.GameState.EditColor;
 			foreach(TextureControl tc in Vb.AllTexture){
 				int initColor=PlayerPrefs.GetInt("TcInitColor"+tc.InitId.ToString())-1;
 				tc.InitColor=initColor;
@@ -317,9 +315,8 @@ public class CubeGui : MonoBehaviour{
 			//判断最大积分
 			if(!isContinue())return;
 			AG.UI_cb_super.transform.localPosition=new Vector3(25,-1000,0);
-			BoxesControl.GameState tempState=BoxesControl.GameState.Check;
 			Bc.gameState=BoxesControl.GameState.Check;
-			Bc.TempgameState=tempState;
+			Bc.TempgameState=BoxesControl.GameState.Check;
 			Bc.AiReState();
 			Vb.AllSc.Clear();
 			Bc.ReMaterial(true);
@@ -488,9 +485,8 @@ public class CubeGui : MonoBehaviour{
 			BoxBase.NowEditCB=null;
 			Vb.StepNumber=0;
 			AG.UL_Step.text="0";
-			BoxesControl.GameState resetState=BoxesControl.GameState.Normal;
 			Bc.gameState=BoxesControl.GameState.Normal;
-			Bc.TempgameState=resetState;
+			Bc.TempgameState=BoxesControl.GameState.Normal;
 			AG.UL_Start.text="检查";
 			AG.UL_Prompt.text=string.Empty;
 			BoxBase.SetTransVisible(this.transform,true);
@@ -554,13 +550,13 @@ public class CubeGui : MonoBehaviour{
 			BoxBase.Ac.Cameries[1].IsMainCamera=false;
 			
 			BoxBase.Ac.IvCamera.gameObject.SetActive(false);
-			MenuControl go=BoxBase.allGT.MenuList[0];
-			go.TargetPos=new Vector3(0,-300,0);
-			go.UpOrDown=true;
-			go.Speed=1000;
-			go=BoxBase.allGT.MenuList[2];
-			go.UpOrDown=true;
-			go.Speed=1000;
+			MenuControl slidingMenu=BoxBase.allGT.MenuList[0];
+			slidingMenu.TargetPos=new Vector3(0,-300,0);
+			slidingMenu.UpOrDown=true;
+			slidingMenu.Speed=1000;
+			slidingMenu=BoxBase.allGT.MenuList[2];
+			slidingMenu.UpOrDown=true;
+			slidingMenu.Speed=1000;
 			PlayerPrefs.SetFloat("SliderValue",AG.Ui_Sd.value);
 			PlayerPrefs.SetFloat("Slider1Value",AG.Ui_Sd1.value);
 			BoxBase.Dr.MouseDown();
@@ -587,8 +583,7 @@ public class CubeGui : MonoBehaviour{
 				BoxBase.Ac.NowInscube.delectArrow();
 			}
 			AG.Labels.localPosition=new Vector3(0,-1000,0);
-			string cid= DownloadId;
-			StartCoroutine(stepsDownload(cid));
+			StartCoroutine(stepsDownload(DownloadId));
 			break;
 		}
 	}
