@@ -126,9 +126,9 @@ public class DragRotate : MonoBehaviour
             if (Input.GetMouseButtonUp(0))
             {
                 MouseDown();
-                Vector3 x = BoxBase.Ac.MyCenter.localPosition;
-                int nearestX = BoxBase.TheNearestint(Mathf.CeilToInt(x.x), 800, 0, left, right);
-                int nearestY = BoxBase.TheNearestint(Mathf.CeilToInt(x.y), 1200, 0, down, up);
+                Vector3 centerPos = BoxBase.Ac.MyCenter.localPosition;
+                int nearestX = BoxBase.TheNearestint(Mathf.CeilToInt(centerPos.x), 800, 0, left, right);
+                int nearestY = BoxBase.TheNearestint(Mathf.CeilToInt(centerPos.y), 1200, 0, down, up);
                 target = new Vector3(nearestX, nearestY, 0);
                 cameraMoveON = true;
             }
@@ -166,10 +166,10 @@ public class DragRotate : MonoBehaviour
                 // Viewport rect for the top-left corner of the GUI camera. Two taps there within
                 // 0.3 s swap which camera is main.
                 Rect rect = new Rect(0f, 0.78f, 0.3f, 0.21f);
-                Vector2 point = Input.mousePosition;
+                Vector2 mousePos = Input.mousePosition;
                 Camera cam = BoxBase.Ac.GuiCamera;
-                Vector2 point2 = cam.ScreenToViewportPoint(point);
-                if (rect.Contains(point2))
+                Vector2 viewportPoint = cam.ScreenToViewportPoint(mousePos);
+                if (rect.Contains(viewportPoint))
                 {
                     touchvalue++;
                     StartCoroutine(waitTouch());
