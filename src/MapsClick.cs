@@ -61,15 +61,15 @@ public class MapsClick : MonoBehaviour
             return;
         }
 
-		Transform obj = GameObject.Instantiate (BoxBase.Ac.Prefabs_openPhone) as Transform;
-		obj.parent = BoxBase.allGT.transform;
-		obj.localScale = Vector3.one;
-		obj.localPosition = Vector3.zero;
-		obj.localEulerAngles = Vector3.zero;
+		Transform picker = GameObject.Instantiate (BoxBase.Ac.Prefabs_openPhone) as Transform;
+		picker.parent = BoxBase.allGT.transform;
+		picker.localScale = Vector3.one;
+		picker.localPosition = Vector3.zero;
+		picker.localEulerAngles = Vector3.zero;
 
         BoxBase.NowUA = uiA;
         BoxBase.NowSideId = SideId;
-        BoxBase.NowSelectPhoneTran = obj;
+        BoxBase.NowSelectPhoneTran = picker;
 	}
 
     /// <summary>
