@@ -32,9 +32,9 @@ public class NewBehaviourScript : MonoBehaviour {
 
         float speed = 5f;
         // PingPong over 0..10 minus 5 moves x between -5 and 5 around initPos.
-        float value = Mathf.PingPong(Time.time * speed, 10);
+        float swing = Mathf.PingPong(Time.time * speed, 10);
 
-        transform.position = initPos + Vector3.right * (value - 5);
+        transform.position = initPos + Vector3.right * (swing - 5);
 
 
     }
