@@ -23,9 +23,7 @@ public class RandWindowControl : MonoBehaviour
         GameObject mesg = message.gameObject;
         int layerInt = 16;
         name.gameObject.layer = layerInt;
-        layerInt = layerInt;
         name.transform.parent.gameObject.layer = layerInt;
-        layerInt = layerInt;
         message.transform.parent.gameObject.layer = layerInt;
         mesg.gameObject.layer = layerInt;
         score.text = steps.ToString();
@@ -128,7 +126,7 @@ public class RandWindowControl : MonoBehaviour
         }
         WWW wwwl = new WWW("http://rank.example/GetLastRankM.php", form);
         yield return wwwl;
-        bool tag = true;
+        bool canUpload = true;
 
         if (wwwl.error == null && wwwl.text.Trim() != "E")
         {
@@ -139,12 +137,12 @@ public class RandWindowControl : MonoBehaviour
             if (min <= steps)
             {
                 ex1.text = "[00ffff]你当前魔方成绩在500名外[ff0000]不能上传";
-                tag = false;
+                canUpload = false;
             }
         }
 
         yield return null;
-        if (tag)
+        if (canUpload)
         {
             form = new WWWForm();
             data = new Dictionary<string, string>();
