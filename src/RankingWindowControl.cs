@@ -40,14 +40,14 @@ public class RankingWindowControl : MonoBehaviour {
         uisv.panel.clipOffset = Vector2.zero;
         uisv.panel.Refresh();
         ex1.text = string.Empty;
-        int cache = 0;
+        int rowY = 0;
         for (int i = 0; i < UIWC.transform.childCount; i++)
         {
             // Restores names 0, -1, -2... and 100-unit spacing, because the rows derive their rank
             // from these names after the wrap list recycles them.
             UIWC.transform.GetChild(i).transform.name = (-i).ToString();
-            UIWC.transform.GetChild(i).transform.localPosition = new Vector3(0, cache, 0);
-            cache -= 100;
+            UIWC.transform.GetChild(i).transform.localPosition = new Vector3(0, rowY, 0);
+            rowY -= 100;
         }
         foreach (RankingItemCntrol rankc in RICarray)
         {
