@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class RotationControl : MonoBehaviour
 {
-    float t;
-    float s;
+    float resumeTime;
+    float spinSpeed;
 
     void Update()
     {
@@ -17,21 +17,21 @@ public class RotationControl : MonoBehaviour
 
         if (isWait())
         {
-            t = Time.realtimeSinceStartup + 2;
+            resumeTime = Time.realtimeSinceStartup + 2;
         }
         else
         {
-            if (Time.realtimeSinceStartup < t)
+            if (Time.realtimeSinceStartup < resumeTime)
             {
                 return;
             }
             //转动自转动画前，去掉其他动画
             BoxBase.allGT.UL_StepName.text = string.Empty;
             //开始自转
-            Vector3 vector = transform.localEulerAngles;
-            s = Mathf.Lerp(30, 180, BoxBase.allGT.Ui_Sd_speed.value);
-            float yangle = vector.y + Time.deltaTime * s;
-            transform.rotation = Quaternion.Euler(new Vector3(vector.x, yangle, vector.z));
+            Vector3 euler = transform.localEulerAngles;
+            spinSpeed = Mathf.Lerp(30, 180, BoxBase.allGT.Ui_Sd_speed.value);
+            float yangle = euler.y + Time.deltaTime * spinSpeed;
+            transform.rotation = Quaternion.Euler(new Vector3(euler.x, yangle, euler.z));
         }
     }
 
