@@ -21,15 +21,15 @@ public class HelpRandWindowControl : MonoBehaviour
         transform.localPosition = Vector3.zero;
         ex1.text = string.Empty;
 
-        GameObject g = message.gameObject;
-        GameObject p1 = name.transform.parent.gameObject;
-        GameObject p2 = message.transform.parent.gameObject;
+        GameObject messageObject = message.gameObject;
+        GameObject nameParent = name.transform.parent.gameObject;
+        GameObject messageParent = message.transform.parent.gameObject;
 
         int layer = 16;
         name.gameObject.layer = layer;
-        p1.layer = layer;
-        p2.layer = layer;
-        g.layer = layer;
+        nameParent.layer = layer;
+        messageParent.layer = layer;
+        messageObject.layer = layer;
 
         string namestr = PlayerPrefs.GetString("PLAYERNAME");
         string messagestr = PlayerPrefs.GetString("PLAYERHELPMESSAGE");
@@ -108,7 +108,6 @@ public class HelpRandWindowControl : MonoBehaviour
         }
         #endregion
 
-        string cub = BoxBase.Bc.transform.name;
         data.Add("prcode", pr);
         // steps is always sent empty from here.
         data.Add("steps", string.Empty);
