@@ -205,9 +205,9 @@ public class ClickControl : MonoBehaviour {
                 one.myCubeRender.material = Bc.MaterialBlack;
         }
 
-        foreach (var VARIABLE in AG.AllCB)
+        foreach (var colorButton in AG.AllCB)
         {
-            VARIABLE.ReSet(8);
+            colorButton.ReSet(8);
         }
 
         int count = AG.StepLabels.childCount;
