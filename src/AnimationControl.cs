@@ -141,7 +141,7 @@ public class AnimationControl : MonoBehaviour
 	bool isChangeRotate(Vector3 rV)
 	{
 		int NowId= NowClickedTcId/10;
-		int Num= NowClickedTcId%10;
+		int tileIndex= NowClickedTcId%10;
 		if(Mathf.Abs(rV.x)==90)
 		{
 			print("x=90");
@@ -150,13 +150,13 @@ public class AnimationControl : MonoBehaviour
 				print("y=90");
 				return	true;
 			}
-			if(Num==7||Num==1)
+			if(tileIndex==7||tileIndex==1)
 			{
 				return	true;
 			}
 			else if(NowId==4)
 			{
-				if(Num==3||Num==5)
+				if(tileIndex==3||tileIndex==5)
 				{
 					return	true;
 				}
@@ -168,7 +168,7 @@ public class AnimationControl : MonoBehaviour
 			{
 				return	true;
 			}
-			if(Num==3||Num==5)
+			if(tileIndex==3||tileIndex==5)
 			{
 				return	true;
 			}
