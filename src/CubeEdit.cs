@@ -185,9 +185,9 @@ public class CubeEdit : MonoBehaviour
         return;
       }
       ltc = new List<TextureControl> ();
-      foreach (TextureControl item in Tc.MyEb.myTcs) {
-        if (item.InitColor != -1) {
-          ltc.Add (item);
+      foreach (TextureControl sticker in Tc.MyEb.myTcs) {
+        if (sticker.InitColor != -1) {
+          ltc.Add (sticker);
         }
       }
       // With exactly one other sticker painted, painting this one completes the two-colour pair of
@@ -218,11 +218,11 @@ public class CubeEdit : MonoBehaviour
       // 因为CornerBox会有一个纹理是需要自动加起来的
       tcNull = null;
       ltc = new List<TextureControl> ();
-      foreach (TextureControl item in Tc.MyEb.myTcs) {
-        if (item.InitColor != -1) {
-          ltc.Add (item);
+      foreach (TextureControl sticker in Tc.MyEb.myTcs) {
+        if (sticker.InitColor != -1) {
+          ltc.Add (sticker);
         } else {
-          tcNull = item;
+          tcNull = sticker;
         }
       }
       if (Tc.MyEb.MyState == EveryBox.CubeState.Corner && ltc.Count == 2) {
@@ -256,9 +256,9 @@ public class CubeEdit : MonoBehaviour
   bool IsSameNumbersInCorner ()
   {
     allNumbers = new List<int> ();
-    foreach (EveryBox item in Vb.CornerBox) { // Vb.CornerBox变量只有CornerBox的EB
-      if (item.NumberCombinations3.Count != 0) {
-        foreach (int i in item.NumberCombinations3) {
+    foreach (EveryBox piece in Vb.CornerBox) { // Vb.CornerBox变量只有CornerBox的EB
+      if (piece.NumberCombinations3.Count != 0) {
+        foreach (int i in piece.NumberCombinations3) {
           allNumbers.Add (i);
         }
       }
@@ -292,9 +292,9 @@ public class CubeEdit : MonoBehaviour
   {
     total = 0;
     allNumbers = new List<int> ();
-    foreach (EveryBox item in listEb) { // Vb.EdgeBox变量只有EdgeBox的EB
-      if (item.NumberCombinations.Count != 0) {
-        foreach (int i in item.NumberCombinations) {
+    foreach (EveryBox piece in listEb) { // Vb.EdgeBox变量只有EdgeBox的EB
+      if (piece.NumberCombinations.Count != 0) {
+        foreach (int i in piece.NumberCombinations) {
           allNumbers.Add (i);
         }
       }
@@ -322,9 +322,9 @@ public class CubeEdit : MonoBehaviour
   {
     total = 0;
     allNumbers = new List<int> ();
-    foreach (EveryBox item in listEb) {
-      if (item.NumberCombinations.Count != 0) {
-        foreach (int i in item.NumberCombinations) {
+    foreach (EveryBox piece in listEb) {
+      if (piece.NumberCombinations.Count != 0) {
+        foreach (int i in piece.NumberCombinations) {
           allNumbers.Add (i);
         }
       }
@@ -373,9 +373,9 @@ public class CubeEdit : MonoBehaviour
     tcA = null;
     tcB = null;
     List<TextureControl> ltc = new List<TextureControl> ();
-    foreach (TextureControl item in Tc.MyEb.myTcs) {
-      if (item.InitColor != -1) {
-        ltc.Add (item);
+    foreach (TextureControl sticker in Tc.MyEb.myTcs) {
+      if (sticker.InitColor != -1) {
+        ltc.Add (sticker);
       }
     }
     tcA = ltc [0];
@@ -412,8 +412,8 @@ public class CubeEdit : MonoBehaviour
 
   bool IsEdited ()
   {
-    foreach (TextureControl item in Vb.AllTexture) {
-      if (item.InitColor == -1) {
+    foreach (TextureControl sticker in Vb.AllTexture) {
+      if (sticker.InitColor == -1) {
         return false;
       }
     }
@@ -423,9 +423,9 @@ public class CubeEdit : MonoBehaviour
   List<TextureControl> totalTexureValue ()
   {
     List<TextureControl> ltc = new List<TextureControl> ();
-    foreach (TextureControl item in Vb.AllTexture) {
-      if (item.InitColor == -1) {
-        ltc.Add (item);
+    foreach (TextureControl sticker in Vb.AllTexture) {
+      if (sticker.InitColor == -1) {
+        ltc.Add (sticker);
       }
     }
     return ltc;
@@ -434,8 +434,8 @@ public class CubeEdit : MonoBehaviour
   ColorButton isOnlyOnceBc ()
   {
     List<ColorButton> lcb = new List<ColorButton> ();
-    foreach (ColorButton item in BoxBase.allGT.AllCB) {
-      lcb.Add (item);
+    foreach (ColorButton colorButton in BoxBase.allGT.AllCB) {
+      lcb.Add (colorButton);
     }
     int j = lcb.Count;
     // Iterates backwards so removing items does not skip the next one.
@@ -454,8 +454,8 @@ public class CubeEdit : MonoBehaviour
   bool IsFull (List<EveryBox> listEb)
   {
     int i = 0;
-    foreach (EveryBox item in listEb) {
-      if (BoxBase.IsSameColor (item.transform, BoxBase.NowEditColorId)) {
+    foreach (EveryBox piece in listEb) {
+      if (BoxBase.IsSameColor (piece.transform, BoxBase.NowEditColorId)) {
         i++;
       }
     }
