@@ -175,9 +175,9 @@ public class DragRotate : MonoBehaviour
                     StartCoroutine(waitTouch());
                     if (touchvalue > 1)
                     {
-                        foreach (var item in BoxBase.Ac.Cameries)
+                        foreach (var cameraControl in BoxBase.Ac.Cameries)
                         {
-                            item.IsMainCamera = !item.isMainCamera;
+                            cameraControl.IsMainCamera = !cameraControl.isMainCamera;
                         }
                         return;
                     }
@@ -231,9 +231,9 @@ public class DragRotate : MonoBehaviour
                     BoxBase.allGT.UL_CublName.text = BoxBase.NowCubeName = sbc.CubeName;
                     BoxBase.allGT.UL_demoText.text = sbc.ex;
                     BoxBase.Ac.NowMegecCube = sbc;
-                    foreach (var item in BoxBase.Ac.IconArray)
+                    foreach (var icon in BoxBase.Ac.IconArray)
                     {
-                        item.SetEnable(false);
+                        icon.SetEnable(false);
                     }
                     sbc.myIcon.SetEnable(true);            
                 }
