@@ -194,14 +194,14 @@ public class AnimationControl : MonoBehaviour
 		AxisPos = BoxBase.getRotateAxisPos(ref axis);
 		if(AxisPos == Vector3.zero)
 		{
-			Transform go= Instantiate(Prefabs_parent)as Transform;
-			go.parent = Bc.transform.parent;
-			go.localRotation = Quaternion.identity;
-			go.localPosition = Vector3.zero;
-			go.localScale = Vector3.one;
-			go.name ="BoxParent";
-			Bc.transform.parent = go;			
-			nowRotateTran = go;
+			Transform boxParent= Instantiate(Prefabs_parent)as Transform;
+			boxParent.parent = Bc.transform.parent;
+			boxParent.localRotation = Quaternion.identity;
+			boxParent.localPosition = Vector3.zero;
+			boxParent.localScale = Vector3.one;
+			boxParent.name ="BoxParent";
+			Bc.transform.parent = boxParent;			
+			nowRotateTran = boxParent;
 			initRotate = Vector3.zero;
 			AxisPos = axis;
 		}
