@@ -122,14 +122,14 @@ public class MapsClick : MonoBehaviour
                 for (int j = 0; j < 3; j++)
                 {
                     nowspriteName = "Sprite" + i.ToString() + j.ToString();
-                    UISpriteData temp = new UISpriteData();
-                    temp.name = nowspriteName;
-                    temp.x = (int)left;
-                    temp.y = (int)top;
-                    temp.width = (int)(width / 3);
-                    temp.height = (int)(height / 3);
+                    UISpriteData tileData = new UISpriteData();
+                    tileData.name = nowspriteName;
+                    tileData.x = (int)left;
+                    tileData.y = (int)top;
+                    tileData.width = (int)(width / 3);
+                    tileData.height = (int)(height / 3);
                     spriteName.Add(nowspriteName);
-                    uiA.spriteList.Add(temp);
+                    uiA.spriteList.Add(tileData);
                     left = left + width / 3 + tweenValue;
                 }
                 top = top + height / 3 + tweenValue;
