@@ -189,20 +189,20 @@ public class ClickControl : MonoBehaviour {
     {
         Bc.ReSetHash(true);
         Bc.ArrivalRest();
-        foreach (var one in Vb.AllTexture)
+        foreach (var tc in Vb.AllTexture)
         {
-            if (one.TextureId % 10 != 4)
+            if (tc.TextureId % 10 != 4)
             {
-                one.MyRenderer.material = Bc.MaterialEdit;
+                tc.MyRenderer.material = Bc.MaterialEdit;
                 // -1 marks a face with no colour; centre faces keep theirs.
-                one.InitColor = -1;
+                tc.InitColor = -1;
             }
         }
 
-        foreach (var one in Vb.AllEb)
+        foreach (var eb in Vb.AllEb)
         {
-            if (one.myCubeRender != null)
-                one.myCubeRender.material = Bc.MaterialBlack;
+            if (eb.myCubeRender != null)
+                eb.myCubeRender.material = Bc.MaterialBlack;
         }
 
         foreach (var colorButton in AG.AllCB)
@@ -222,13 +222,13 @@ public class ClickControl : MonoBehaviour {
     private void load()
     {
         if (PlayerPrefs.GetInt("TcInitColor0") == 0) return;
-        foreach (var one in Vb.AllTexture)
+        foreach (var tc in Vb.AllTexture)
         {
             // Stored values are one-based, so 0 is subtracted to -1.
-            int colorId = PlayerPrefs.GetInt("TcInitColor" + one.InitId) - 1;
-            one.InitColor = PlayerPrefs.GetInt("TcInitColor" + one.InitId) - 1;
+            int colorId = PlayerPrefs.GetInt("TcInitColor" + tc.InitId) - 1;
+            tc.InitColor = PlayerPrefs.GetInt("TcInitColor" + tc.InitId) - 1;
             Material ma = Bc.Materials[colorId];
-            one.MyRenderer.material = ma;
+            tc.MyRenderer.material = ma;
         }
         foreach (ColorButton colorButton in AG.AllCB)
         {
