@@ -321,9 +321,9 @@ public class AnimationControl : MonoBehaviour
 		}
 		if(rotationOn)
 		{
-			Quaternion qq = SmoothAxis();
+			Quaternion currentQ = SmoothAxis();
 			
-			if(targetQ==qq)
+			if(targetQ==currentQ)
 			{
 				ReMaterial(RotationCenter.transform,false);
 				RotationCenter.transform.localRotation = targetQ;
